@@ -1,0 +1,7 @@
+using UnityEngine;
+using System;
+public class ActiveEvent : EventArgs
+{
+    public ActiveState str;
+    public ActiveEvent(ActiveState str){this.str=str;}
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+using Prime31;
+
+public class FPM
+{
+    internal static bool numPurple(MissionSlot mission)
+    {
+        return mission.mission.advancement <= mission.mission.goal;
+    }
+}

@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class DashSwitch : MonoBehaviour 
+{
+	void Start () 
+	{
+	
+	}
+	
+	void Update () 
+	{
+	
+	}
+}
