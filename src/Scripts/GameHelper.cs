@@ -7,7 +7,6 @@
 */
 using System.Collections.Generic;
 using UnityEngine;
-using Prime31;
 
 
 public class GameHelper

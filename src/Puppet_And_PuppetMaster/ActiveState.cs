@@ -1,0 +1,11 @@
+public enum ActiveState {
+	Generic,
+	Play,
+	PlayAlternative,
+	Interface,
+	InterfaceAlternative,
+	Pause,
+	PauseAlternative,
+	Unset,
+	Multi
+}

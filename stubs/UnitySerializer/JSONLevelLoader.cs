@@ -1,0 +1,4 @@
+// Replacement for the Unity Serializer save plugin: JSONLevelLoader, handed to the load's completion callback.
+public class JSONLevelLoader
+{
+}
