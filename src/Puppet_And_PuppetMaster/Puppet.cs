@@ -73,6 +73,7 @@ using Holoville.HOTween.Core;
 			}
 		}
 
+		[System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
 		public void WaitToDo(Action action, int time, string tag = null,int order = 0,bool fix=true)
 		{
 			if(tag == null) {ids += "0";tag = ids;}
@@ -292,7 +293,7 @@ using Holoville.HOTween.Core;
 		/// <param name="action">action to add</param>
 		/// <param name="tag">tag to set to that action</param>
 		/// <param name="order">the order that it will happen with respect to the others</param>
-		public void SetUpdate(Action action, string tag,int order = 0,bool fix=true)
+		public void SetUpdate(Action action, string tag = "",int order = 0,bool fix=true)
 		{
 			if(action!=null)
 			{

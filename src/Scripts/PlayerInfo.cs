@@ -8,7 +8,7 @@ public class PlayerInfo {
     public bool isConfirmed;
 
 
-    public PlayerInfo(int color, int player, bool isAI) {
+    public PlayerInfo(int color, int player, bool isAI = false) {
         this.color = color;
 		this.player = player;
         this.isAI = isAI;

@@ -315,6 +315,7 @@ namespace UnityEngine
 	public sealed class AsyncOperation : YieldInstruction
 	{
 		internal bool additive;
+		public bool allowSceneActivation = true;
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1f : 0f; } }
 	}

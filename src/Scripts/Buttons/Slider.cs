@@ -64,7 +64,7 @@ public class Slider : UI {
 	
 	private void setMinMax()
 	{
-		if(Translator.language == Language.English)
+		if(Translator.language == Language.english)
 		{
 			minX = -38;
 			maxX = 150;

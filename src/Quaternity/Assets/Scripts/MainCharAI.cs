@@ -463,11 +463,11 @@ public class MainCharAI : MainChar
                         {
                             if (looksStraight)
                             {
-                                myGoat.goScale(new Vector3(-1, 1, 1));
+                                ((Powerup)myGoat).goScale(new Vector3(-1, 1, 1));
                             }
                             else
                             {
-                                myGoat.goScale(new Vector3(1, 1, 1));
+                                ((Powerup)myGoat).goScale(new Vector3(1, 1, 1));
                             }
                         }
 
@@ -2394,11 +2394,11 @@ public class MainCharAI : MainChar
                     {
                         if (inputX > 0)
                         {
-                            myGoat.goScale(new Vector3(-1, 1, 1));
+                            ((Powerup)myGoat).goScale(new Vector3(-1, 1, 1));
                         }
                         else
                         {
-                            myGoat.goScale(new Vector3(1, 1, 1));
+                            ((Powerup)myGoat).goScale(new Vector3(1, 1, 1));
                         }
                     }
                 }

@@ -4,6 +4,7 @@ using System;
 
 public class Caller {
 
+    [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
     public void Listen(string toListen, Action action)
     {
         List<Action> actions;

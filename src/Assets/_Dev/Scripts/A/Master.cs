@@ -63,7 +63,7 @@ public static class Master
         }
 
         StatsCentral.canSave = true;
-        GameObject.Instantiate(Resources.Load("_stats")).GetComponent<StatsCentral>().init();
+        (GameObject.Instantiate(Resources.Load("_stats")) as GameObject).GetComponent<StatsCentral>().init();
         PuppetMaster.WaitToDo(StatsCentral.load, 1);
         UI.begin();
     }

@@ -1,0 +1,10 @@
+public enum MissionStatus {
+	noMission,
+	finishedThisRun,
+	achievement,
+	ready,
+	chosen,
+	finished,
+	disabled,
+	locked
+}

@@ -1,0 +1,9 @@
+//the UI messages a UIReaction can answer
+public enum ReactionTrigger{
+	Show,
+	Hide,
+	Select,
+	Unselect,
+	Highlight,
+	Unhighlight
+}

@@ -1,0 +1,5 @@
+public enum Language {
+	undefined,
+	english,
+	french
+}
