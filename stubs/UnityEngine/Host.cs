@@ -77,6 +77,17 @@ namespace UnityEngine
 		}
 		internal static bool awakeDeferred { get { return deferAwake > 0; } }
 
+		// destroys every object at once, kept-on-load ones too, with their invokes and coroutines (tests start clean)
+		public static void Clear()
+		{
+			pendingLoads.Clear();
+			destroyQueue.Clear();
+			foreach (GameObject go in liveObjects())
+				if (!go.destroyed && go.transform.parent == null) destroyNow(go);
+			invokes.Clear();
+			coroutines.Clear();
+		}
+
 		public static void Run(int frames) { for (int i = 0; i < frames; i++) Frame(); }
 
 		public static void Frame()
@@ -352,7 +363,8 @@ namespace UnityEngine
 	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
 	public sealed class RequireComponent : Attribute
 	{
-		public RequireComponent(Type type) { }
+		internal readonly Type type;
+		public RequireComponent(Type type) { this.type = type; }
 	}
 	[AttributeUsage(AttributeTargets.Field)]
 	public sealed class RangeAttribute : Attribute

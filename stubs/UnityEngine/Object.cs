@@ -127,7 +127,7 @@ namespace UnityEngine
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
 					if (t == typeof(Component) || t == typeof(Behaviour) || t == typeof(MonoBehaviour) || t == typeof(Transform)) continue;
-					if (engine || isSerialized(f)) list.Add(f);
+					if (engine && !f.IsNotSerialized || isSerialized(f)) list.Add(f);
 				}
 			}
 			fieldCache[type] = list;
