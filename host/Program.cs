@@ -6,7 +6,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 
 static class Program
@@ -19,7 +18,7 @@ static class Program
 		new object[] { "MainInterfaceParallax", typeof(Page) },
 		new object[] { "whiteFlash", typeof(Page) },
 		new object[] { "blackOutside" },
-		new object[] { "IntroDeluxeShine", typeof(MeshRenderer), typeof(tk2dSprite), typeof(tk2dSpriteAnimator) },
+		new object[] { "IntroDeluxeShine", typeof(tk2dSprite), typeof(tk2dSpriteAnimator) },
 		new object[] { "team1-1" }, new object[] { "team1-2" }, new object[] { "team2-1" }, new object[] { "team2-2" },
 		new object[] { "sc_splash", typeof(Page) },
 		new object[] { "sc_splash/pop_introToto", typeof(Page), typeof(PlaceholderTimeline) },
@@ -50,16 +49,15 @@ static class Program
 
 		Host.RegisterResource("_stats", Host.Asset("_stats", go =>
 		{
-			foreach (Type t in new[] { typeof(StatsCentral), typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats) })
-				serialized(go.AddComponent(t));
-			go.AddComponent<PrefabIdentifier>().Components = new List<string> { "GameStats", "SettingsStats", "ProgressionStats" };
+			build(go, typeof(StatsCentral), typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats), typeof(PrefabIdentifier));
+			go.GetComponent<PrefabIdentifier>().Components = new List<string> { "GameStats", "SettingsStats", "ProgressionStats" };
 			// the PC build's profile asks for no TV screen calibration
 			go.GetComponent<ProgressionStats>().setScreen = true;
 		}));
 		Host.RegisterResource("cameoInList", Host.Asset("cameoInList", go =>
 		{
-			build(go, typeof(MeshRenderer), typeof(tk2dSprite), typeof(Pooled), typeof(CameoInList));
-			child(go, "cameoImg", typeof(MeshRenderer), typeof(tk2dSprite));
+			build(go, typeof(tk2dSprite), typeof(Pooled), typeof(CameoInList));
+			child(go, "cameoImg", typeof(tk2dSprite));
 			child(go, "new", typeof(MeshRenderer));
 		}));
 
@@ -108,23 +106,8 @@ static class Program
 
 	static GameObject build(GameObject go, params Type[] components)
 	{
-		foreach (Type t in components) serialized(go.AddComponent(t));
+		foreach (Type t in components) go.AddComponent(t);
 		return go;
-	}
-
-	// inspector fields as a scene file holds them: serialized strings, lists and arrays empty, not null
-	static Component serialized(Component c)
-	{
-		for (Type t = c.GetType(); t != null && t.Assembly != typeof(Component).Assembly; t = t.BaseType)
-			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-			{
-				if (f.GetValue(c) != null || f.IsNotSerialized || !f.IsPublic && f.GetCustomAttribute<SerializeField>() == null) continue;
-				Type ft = f.FieldType;
-				if (ft == typeof(string)) f.SetValue(c, "");
-				else if (ft.IsArray) f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0));
-				else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(c, Activator.CreateInstance(ft));
-			}
-		return c;
 	}
 }
 

@@ -92,7 +92,8 @@ namespace UnityEngine
 			c.attach(this);
 			components.Add(c);
 			MonoBehaviour mb = c as MonoBehaviour;
-			if (mb != null && activeInHierarchy && !Host.awakeDeferred) mb.wake();
+			if (mb != null) fillSerialized(mb, 0);
+			if (mb != null && !isAsset && activeInHierarchy && !Host.awakeDeferred) mb.wake();
 			return c;
 		}
 		public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }

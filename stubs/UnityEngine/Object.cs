@@ -150,6 +150,26 @@ namespace UnityEngine
 			return t.Namespace == "UnityEngine" && t.IsValueType || t.IsSerializable;
 		}
 
+		// Unity's serializer leaves no serialized string, array, list or plain class null
+		internal static void fillSerialized(object target, int depth)
+		{
+			for (Type t = target.GetType(); t != null && t != typeof(MonoBehaviour) && t != typeof(object); t = t.BaseType)
+				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+				{
+					if (!isSerialized(f) || f.GetValue(target) != null) continue;
+					Type ft = f.FieldType;
+					if (ft == typeof(string)) f.SetValue(target, "");
+					else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+					else if (ft.IsGenericType) f.SetValue(target, Activator.CreateInstance(ft));
+					else if (!typeof(Object).IsAssignableFrom(ft) && !ft.IsValueType && depth < 4 && ft.GetConstructor(Type.EmptyTypes) != null)
+					{
+						object value = Activator.CreateInstance(ft);
+						fillSerialized(value, depth + 1);
+						f.SetValue(target, value);
+					}
+				}
+		}
+
 		static void copyFields(Object from, Object to, Dictionary<Object, Object> map)
 		{
 			foreach (FieldInfo f in copiedFields(from.GetType()))
