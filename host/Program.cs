@@ -93,6 +93,7 @@ static class Program
 
 		Console.WriteLine("frames run: " + Time.frameCount + ", exceptions: " + Host.errors.Count);
 		Page[] shown = UnityEngine.Object.FindObjectsOfType<Page>().Where(p => p.shown).ToArray();
+		Console.WriteLine("stub scene left: " + (GameObject.Find("StubScript") != null));
 		Console.WriteLine("pages shown: " + string.Join(", ", shown.Select(p => p.name)));
 		return Host.errors.Count == 0 ? 0 : 1;
 	}
