@@ -15,22 +15,23 @@ static class World
 	}
 
 	// an inspector field, public or not
+	// (a static one when target is the class's Type, e.g. typeof(GameMaster))
 	public static void Set(object target, string field, object value)
 	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		for (Type t = target as Type ?? target.GetType(); t != null; t = t.BaseType)
 		{
 			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) { f.SetValue(target, value); return; }
+			if (f != null) { f.SetValue(f.IsStatic ? null : target, value); return; }
 		}
 		throw new MissingFieldException(target.GetType().Name, field);
 	}
 
 	public static T Get<T>(object target, string field)
 	{
-		for (Type t = target.GetType(); t != null; t = t.BaseType)
+		for (Type t = target as Type ?? target.GetType(); t != null; t = t.BaseType)
 		{
 			FieldInfo f = t.GetField(field, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-			if (f != null) return (T)f.GetValue(target);
+			if (f != null) return (T)f.GetValue(f.IsStatic ? null : target);
 		}
 		throw new MissingFieldException(target.GetType().Name, field);
 	}
