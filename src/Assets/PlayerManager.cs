@@ -151,6 +151,7 @@ public static class PlayerManager {
 			change = false;
 			return sortedOverallTeams;
 		}
+		teams.Sort((x, y) => y.tokens.Count - x.tokens.Count);
 		bool update = true;
 		if(sortedOverallTeams != null && teams.Count == sortedOverallTeams.Length ){
 			update = false;
@@ -163,7 +164,6 @@ public static class PlayerManager {
 		}
 		change = update;
 		if(update){
-			teams.Sort((x, y) => y.tokens.Count - x.tokens.Count);
 			sortedOverallTeams = teams.ToArray();
 		}
 

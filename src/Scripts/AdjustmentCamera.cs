@@ -30,7 +30,7 @@ public class AdjustmentCamera : MonoBehaviour
         return cam.ZoomFactor;
     }
 
-    private void Horizontal(float axis)
+    private void Horizontal(int axis)
     {
         if (cam.ZoomFactor > 0.9f || axis > 0)
             if (cam.ZoomFactor < 1.05f || axis < 0)
@@ -41,7 +41,7 @@ public class AdjustmentCamera : MonoBehaviour
             associatedCam.ZoomFactor = cam.ZoomFactor;
     }
 
-    private void Vertical(float axis)
+    private void Vertical(int axis)
     {
         axis = -axis;
         if (cam.ZoomFactor > 0.9f || axis > 0)
