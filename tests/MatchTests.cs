@@ -4,166 +4,15 @@ using UnityEngine;
 using Xunit;
 
 // C9, C10, D*: a level session and a match, from the level scene's Initializer to the debriefs.
-// The test plays the host: the "UI" scene's pages the match uses, the level scene, the prefabs.
+// The test plays the host (tests/Matches.cs): the "UI" scene's pages the match uses, the level scene, the prefabs.
 public class MatchTests
 {
-	static readonly string[] pages = { "hud", "pop_go", "pop_go_collector", "pop_blow", "sc_pause", "pressToSettings", "sc_settings",
-		"sc_confirmQuit", "DarkBG", "sc_debriefWall", "aiDiffCorner", "pop_finish", "pop_finish2", "sc_debrief", "versusWarningGame" };
-	static readonly string[] pooled = { "Coin", "explosion", "explosionArea", "particles/totoParticles", "particles/fireworkExpl",
-		"particles/fireworkExpl2", "particles/fireworkExpl3", "GoatFollower", "GoatFollowerTeam", "GoatFollowerUnderwater", "simplePts",
-		"powerup", "powerupPop", "SlashDash", "stealingExplosion" };
-
-	static int Layer(string name)
-	{
-		int l = LayerMask.NameToLayer(name);
-		for (int i = 8; l < 0; i++) if (LayerMask.LayerToName(i) == "") { LayerMask.SetLayerName(i, name); l = i; }
-		return l;
-	}
-
-	// a fresh world: engine objects, and the statics the session keeps, as a new start of the game has them
-	static void Reset(string mode, params bool[] ai)
-	{
-		Host.Clear();
-		Host.errors.Clear();
-		World.Set(typeof(PuppetMaster), "staticPuppets", new Dictionary<ActiveState, Puppet>());
-		World.Set(typeof(Puppet), "puppetMaster", null);
-		World.Set(typeof(Puppet), "callers", new Dictionary<ActiveState, Caller>());
-		World.Set(typeof(PuppetMaster), "caller", new Caller());
-		World.Set(typeof(PuppetMaster), "_gameState", ActiveState.Play);
-		World.Set(typeof(PuppetMaster), "_playState", ActiveState.Play);
-		World.Set(typeof(Master), "_caller", new Caller());
-		World.Set(typeof(Master), "started", true);
-		World.Set(typeof(GameMaster), "_caller", null);
-		World.Set(typeof(GameMaster), "helper", null);
-		World.Set(typeof(UI), "started", false);
-		World.Set(typeof(UI), "groups", new Dictionary<string, List<Page>>());
-		World.Set(typeof(Pooled), "cache", new Dictionary<string, Stack<GameObject>>());
-		World.Set(typeof(SpawnPoint), "pointsForStart", new List<SpawnPoint>());
-		GameRanker.gameFinished = false;
-		FPI.instance.init();
-		FPI.sessionStats.currentMode = mode;
-		FPI.currentInfo = FPI.levels[1];
-		PlayerManager.endLevel();
-		PlayerManager.wipeTeams();
-		PlayerManager.playerInfos = new List<PlayerInfo>();
-		for (int i = 1; i <= 4; i++) PlayerManager.addPlayer(new PlayerInfo(i, -1));
-		for (int i = 0; i < ai.Length; i++) new Team().addPlayer(PlayerManager.playerInfos[i]);
-		for (int i = 0; i < ai.Length; i++) PlayerManager.playerInfos[i].SetPlayerInfo(i + 1, ai[i]);
-
-		GameObject stats = World.Make("_stats", null, typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats));
-		Master.stats = stats.GetComponent<GameStats>();
-		Master.stats.settingsStats = stats.GetComponent<SettingsStats>();
-		Master.stats.progressionStats = stats.GetComponent<ProgressionStats>();
-		Master.stats.settingsStats.showTuto = false;
-
-		foreach (string name in pooled) Host.RegisterResource(name, Host.Asset(name, go => go.AddComponent<Pooled>()));
-		Host.RegisterResource("PowerBox", Host.Asset("PowerBox", PowerBox));
-		Host.RegisterResource("MainChars/MainChar", Host.Asset("MainChar", go => Toto(go, typeof(MainChar))));
-		Host.RegisterResource("MainChars/AI Char", Host.Asset("AI Char", go => Toto(go, typeof(MainCharAI))));
-		Host.RegisterScene("dummy", () => { });
-		Host.RegisterScene("level_01_toto", () =>
-		{
-			foreach (string t in new[] { "Bonus_Cube_init", "Bonus_Cube" })
-				World.Make(t, null, typeof(MeshRenderer), typeof(tk2dSprite), typeof(BonusTarget)).transform.position = new Vector3(640, 300, 0);
-			World.Make("GameplayCam", null, typeof(Shaker));
-			World.Make("cam", null, typeof(Camera), typeof(tk2dCamera), typeof(AdjustmentCamera));
-			for (int i = 0; i < 4; i++) World.Make("spawn" + i, null, typeof(SpawnPoint)).transform.position = new Vector3(200 + 300 * i, 100, 0);
-			World.Make("level", null, typeof(Initializer));
-		});
-		Host.Build(() =>
-		{
-			GameObject ui = World.Make("UI", null);
-			UnityEngine.Object.DontDestroyOnLoad(ui);
-			foreach (string name in pages) World.Make(name, ui.transform, typeof(Page));
-			World.Make("token", UI.getItem("pop_finish").transform, typeof(tk2dSprite));
-			ReactionFunction hideGo = UI.getItem("pop_go").AddComponent<ReactionFunction>();
-			hideGo.function = "hideGoAfterTime";
-			World.Make("sound", ui.transform, typeof(Slider));
-			FPI.shaker = World.Make("UI Cam Shaker", ui.transform, typeof(Shaker)).GetComponent<Shaker>();
-			World.Make("UI Cam", FPI.shaker.transform, typeof(Camera));
-			World.Make("calibration", ui.transform, typeof(Camera), typeof(tk2dCamera), typeof(ControllerInterface), typeof(AdjustmentCamera));
-			foreach (string name in new[] { "GameRanker", "GameRankerTeam", "GameRankerTeamBomb" }) Ranker(ui.transform, name);
-			GameObject target = World.Make("TargetChallenge", ui.transform);
-			Leader(target.transform);
-			target.AddComponent<Puppet>();
-			target.AddComponent<TargetChallengeMode>();
-			World.Make("GoatPin", ui.transform, typeof(Puppet), typeof(GoatPin));
-			World.Make("NextCameoUnlockGauge", ui.transform, typeof(Page), typeof(NextCameoUnlockGauge));
-		});
-		// as UI.begin does once the interface is there: pages hide, later ones start hidden
-		Master.caller.Call("initOnBegin");
-		World.Set(typeof(UI), "started", true);
-	}
-
-	// the in-game ranking HUD: four avatar slots and the leader bar
-	static GameObject Ranker(Transform parent, string name)
-	{
-		GameObject r = new GameObject(name);
-		r.transform.parent = parent;
-		for (int i = 1; i <= 4; i++)
-		{
-			GameObject slot = World.Make("ingameRanking" + i, r.transform, typeof(tk2dSprite), typeof(Puppet), typeof(Flasher), typeof(GameRankerTeamAvatar));
-			foreach (string part in new[] { "player", "player1", "player2", "dead", "dead1", "dead2" }) World.Make(part, slot.transform, typeof(tk2dSprite));
-		}
-		Leader(r.transform);
-		r.AddComponent<Puppet>();
-		if (name.Contains("Bomb")) r.AddComponent<BombModeRanker>();
-		r.AddComponent<GameRanker>();
-		return r;
-	}
-
-	static void Leader(Transform hud)
-	{
-		GameObject leader = World.Make("leader", hud, typeof(tk2dSprite));
-		World.Make("timeline", leader.transform, typeof(tk2dClippedSprite), typeof(Puppet), typeof(Flasher));
-		World.Make("timeline2", leader.transform, typeof(tk2dClippedSprite), typeof(Puppet), typeof(Flasher));
-		World.Make("points", leader.transform, typeof(tk2dTextMesh));
-		World.Make("edge", leader.transform, typeof(MeshRenderer));
-	}
-
-	// the power box prefab: a block and its art
-	static void PowerBox(GameObject go)
-	{
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<Puppet>();
-		go.AddComponent<AIPathNode>().isAI = true;
-		go.AddComponent<Pooled>();
-		World.Make("spark", go.transform, typeof(tk2dSprite));
-		World.Make("shine", go.transform, typeof(MeshRenderer), typeof(tk2dSpriteAnimator));
-		foreach (string part in new[] { "bgAppear", "frame", "bg" }) World.Make(part, go.transform, typeof(tk2dSlicedSprite));
-		World.Make("center", go.transform, typeof(tk2dSprite));
-		go.AddComponent<BonusBlock>();
-	}
-
-	// the player prefab: a toto with its colliders (named and layered as the code looks them up), pad and animations
-	static void Toto(GameObject go, Type kind)
-	{
-		go.AddComponent<BoxCollider>();
-		go.AddComponent<Rigidbody>();
-		go.AddComponent<tk2dSprite>();
-		go.AddComponent<tk2dSpriteAnimator>();
-		go.AddComponent<Puppet>();
-		go.AddComponent<Flasher>();
-		go.AddComponent<BlinkingFlashInvisible>();
-		go.AddComponent<MultiPlayerInterface>();
-		go.AddComponent<AIPathNode>().isAI = true;
-		MainChar mc = (MainChar)go.AddComponent(kind);
-		mc.anims = new tk2dSpriteAnimation[5];
-		mc.fonts = new tk2dFontData[5];
-		mc.colors = new[] { Color.white, Color.white, Color.white, Color.white, Color.white };
-		mc.dashLines = new[] { Host.Asset("dashLine", d => d.AddComponent<tk2dSprite>()).GetComponent<tk2dSprite>() };
-		World.Make("Sphere", go.transform, typeof(SphereCollider));
-		World.Make("collectorCollision", go.transform, typeof(SphereCollider));
-		foreach (string layer in new[] { "goatCollider", "attackCollision", "weakCollision" })
-			World.Make(layer, go.transform, typeof(BoxCollider)).layer = Layer(layer);
-	}
-
 	// C9: the level scene's Initializer starts the session: "ready", "set", "go"; a human's Start pauses and resumes;
 	// restart ends the level and loads it again; endGameplay goes back to the interface and loads "dummy"
 	[Fact]
 	public void LevelSessionReadySetGoPauseRestartAndEnd()
 	{
-		Reset("Goat Chase", false, true);
+		Matches.Reset("Goat Chase", false, true);
 		List<string> heard = new List<string>();
 		GameMaster.startLevel("level_01_toto");
 		World.Frames(1);
@@ -200,25 +49,14 @@ public class MatchTests
 		Assert.Empty(Host.errors);
 	}
 
-	// starts the level as FPI does and plays it until "go", listening to the session's events
-	static List<string> Play(params string[] events)
-	{
-		List<string> heard = new List<string>();
-		GameMaster.startLevel("level_01_toto");
-		World.Frames(1);
-		foreach (string e in events) { string x = e; GameMaster.caller.Listen(x, () => heard.Add(x)); }
-		World.Frames(200);
-		return heard;
-	}
-
 	// C10: GameHelper spawns PlayerManager's players from their prefabs at the spawn points, drops a power box on
 	// a BonusTarget once powers start, and finishGame runs the end: finish popup, the players frozen, then the interface
 	[Fact]
 	public void MatchSpawnsPlayersPowerBoxAndFinishes()
 	{
-		Reset("Goat Chase", false, true);
+		Matches.Reset("Goat Chase", false, true);
 		FPI.sessionStats.powerupFrequency = 1;
-		List<string> heard = Play("startPower", "finishGame");
+		List<string> heard = Matches.Play("startPower", "finishGame");
 		MainChar[] chars = PlayerManager.allChars;
 		Assert.Equal(new[] { 2, 1 }, Array.ConvertAll(chars, c => c.mp.myPlayer));
 		Assert.IsType<MainCharAI>(chars[0]);
@@ -244,8 +82,8 @@ public class MatchTests
 	[Fact]
 	public void LiveRankingNearEndAndTargetScoreFinish()
 	{
-		Reset("Goat Chase", false, true);
-		List<string> heard = Play("GameNearEnd", "finishGame");
+		Matches.Reset("Goat Chase", false, true);
+		List<string> heard = Matches.Play("GameNearEnd", "finishGame");
 		MainChar human = PlayerManager.getPlayerInfoFromPlayer(1).mChar;
 		human.points = 2000;
 		World.Frames(60);

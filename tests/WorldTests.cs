@@ -1,5 +1,4 @@
 using System;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,15 +14,8 @@ public class WorldTests
 		World.Set(typeof(GameMaster), "_caller", null);
 		Puppet.SetCaller(ActiveState.Play, GameMaster.caller);
 		FPI.sessionStats = new SessionStats { currentMode = mode };
-		Cam();
+		Players.Cam();
 		GameMaster.camShaker = World.Make("GameplayCam", null, typeof(Shaker)).GetComponent<Shaker>();
-	}
-
-	static void Cam()
-	{
-		Camera cam = World.Make("gameplayCam", null, typeof(Camera)).GetComponent<Camera>();
-		cam.orthographicSize = Screen.height / 2f;
-		BaseParticle.particleCam = cam;
 	}
 
 	// a pooled burst prefab: root with Pooled, Puppet and the explosion, one child particle of each kind
@@ -142,44 +134,11 @@ public class WorldTests
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 
-	// a player on the ground, as PlayTests spawns the "MainChars/MainChar" prefab in a Collector level
-	static MainChar Player(Vector3 pos)
-	{
-		MethodInfo level = typeof(PlayTests).GetMethod("Level", BindingFlags.NonPublic | BindingFlags.Static);
-		MethodInfo spawn = typeof(PlayTests).GetMethod("Spawn", BindingFlags.NonPublic | BindingFlags.Static);
-		level.Invoke(null, null);
-		UnityEngine.Host.errors.Clear();
-		Puppet.SetCaller(ActiveState.Play, GameMaster.caller);
-		Cam();
-		Prefab("goatPts", typeof(GamePopup)).transform.parent = null;
-		GameObject ground = World.Make("ground", null, typeof(BoxCollider));
-		ground.layer = 15;
-		ground.transform.position = pos - new Vector3(0, 60, 0);
-		ground.GetComponent<BoxCollider>().size = new Vector3(1200, 40, 40);
-		World.Set(typeof(GameRanker), "instance", UnityEngine.Host.Asset("ranker", g => g.AddComponent<GameRanker>()).GetComponent<GameRanker>());
-		MainChar mc = (MainChar)spawn.Invoke(null, new object[] { 1, pos, ground });
-		foreach (ColliderContainer c in mc.GetComponentsInChildren<ColliderContainer>()) c.mediator = mc;   // the prefab's inspector link
-		return mc;
-	}
-
-	// a pooled prefab registered under its name: Pooled, Puppet, a sprite, the given components, a text child
-	static GameObject Prefab(string name, params Type[] components)
-	{
-		GameObject asset = UnityEngine.Host.Asset(name, go =>
-		{
-			go.AddComponent<Pooled>(); go.AddComponent<Puppet>(); go.AddComponent<tk2dSprite>();
-			foreach (Type t in components) go.AddComponent(t);
-			World.Make("text", go.transform, typeof(tk2dTextMesh));
-		});
-		UnityEngine.Host.RegisterResource(name, asset);
-		return asset;
-	}
-
 	[Fact]
 	public void P8_CoinsLandAreDrawnByTheMagnetAndScoreWhenCollected()
 	{
-		MainChar mc = Player(new Vector3(300, -500, 136));
-		Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(AIidentifier), typeof(PointsOrb));
+		MainChar mc = Players.Player(new Vector3(300, -500, 136));
+		Players.Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(AIidentifier), typeof(PointsOrb));
 		PointsOrb coin = Pooled.instantiate("Coin", new Vector3(600, -500, 136)).GetComponent<PointsOrb>();
 		coin.spawn(900, 0, .9f, 2);
 		Assert.Equal(5, coin.pts);
@@ -229,9 +188,9 @@ public class WorldTests
 	[Fact]
 	public void L6_MineBlockBreaksAfterItsHitsAndGivesItsCoin()
 	{
-		MainChar mc = Player(new Vector3(300, -500, 136));
-		Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(AIidentifier), typeof(PointsOrb));
-		Prefab("coinExplosion2", typeof(CoinExplosion));
+		MainChar mc = Players.Player(new Vector3(300, -500, 136));
+		Players.Prefab("Coin", typeof(Rigidbody), typeof(SphereCollider), typeof(AIidentifier), typeof(PointsOrb));
+		Players.Prefab("coinExplosion2", typeof(CoinExplosion));
 		Burst("particles/chips", typeof(DustParticle));
 		GameObject chips = (GameObject)Resources.Load("particles/chips");
 		AIPathNode.reset();
@@ -261,7 +220,7 @@ public class WorldTests
 	[Fact]
 	public void L1_TeleporterSendsThePlayerOutAndTurnsAndShutsTheGate()
 	{
-		MainChar mc = Player(new Vector3(300, -500, 136));
+		MainChar mc = Players.Player(new Vector3(300, -500, 136));
 		FPI.currentInfo = new LevelInfo("level_05_teleport", "Teleport", new int[3], "k");
 		AIPathNode.reset();
 		GameObject tin = null, tout = null, gate = null;

@@ -59,17 +59,18 @@ namespace UnityEngine
 			if (value && activeInHierarchy) activate();
 		}
 
-		// Awake and OnEnable for everything of the tree that is live now
+		// Awake and OnEnable for everything of the tree that is live now (an Awake that deactivates its object stops the rest)
 		internal void activate()
 		{
 			if (isAsset) return;
 			foreach (Component c in components.ToArray())
 			{
+				if (!activeInHierarchy) return;
 				MonoBehaviour mb = c as MonoBehaviour;
 				if (mb != null && !c.destroyed) mb.wake();
 			}
 			foreach (Transform child in _transform.children.ToArray())
-				if (child.gameObject.activeSelfValue) child.gameObject.activate();
+				if (activeInHierarchy && child.gameObject.activeSelfValue) child.gameObject.activate();
 		}
 
 		internal void deactivate()

@@ -1,15 +1,15 @@
 using UnityEngine;
 using Holoville.HOTween;
 
-// Flashes the sprite of its object: it takes a colour at once and fades back to defaultColor
-// (through the Puppet beside it).
+// Flashes the sprite of its object (else of its first child, as on a ranking avatar): it takes a colour at once
+// and fades back to defaultColor (through the Puppet beside it).
 public class Flasher : MonoBehaviour {
 	public Color defaultColor;
 	tk2dBaseSprite spr;
 	Puppet pup;
 
 	void Awake(){
-		spr = GetComponent<tk2dBaseSprite>();
+		spr = GetComponentInChildren<tk2dBaseSprite>();
 		pup = GetComponent<Puppet>();
 		defaultColor = spr.color;
 	}
