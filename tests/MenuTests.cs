@@ -28,12 +28,7 @@ public class MenuTests
 	// an empty world after the boot: Master and the interface started, the profile there, no page taking the pad
 	static GameStats Clean()
 	{
-		Host.Clear();
-		Host.errors.Clear();
-		World.Set(typeof(PuppetMaster), "staticPuppets", new Dictionary<ActiveState, Puppet>());
-		World.Set(typeof(PuppetMaster), "_gameState", ActiveState.Interface);
-		World.Set(typeof(Master), "_caller", new Caller());
-		World.Set(typeof(Master), "started", true);
+		World.Fresh();
 		UI.started = true;
 		ControllerPage.currentControllerPages.Clear();
 		GameObject s = World.Make("_stats", null, typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats));

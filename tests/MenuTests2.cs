@@ -9,18 +9,12 @@ public class MenuTests2
 {
 	const BindingFlags Any = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
-	static void Static(Type t, string field, object value) { t.GetField(field, Any).SetValue(null, value); }
 	static object Fpi(string method, params object[] args) { return typeof(FPI).GetMethod(method, Any).Invoke(FPI.instance, args); }
 
 	// an empty world in which the boot has run: Master started, the profile ("_stats") there, FPI's session made
 	static GameStats Boot()
 	{
-		UnityEngine.Host.Clear();
-		UnityEngine.Host.errors.Clear();
-		Static(typeof(PuppetMaster), "staticPuppets", new Dictionary<ActiveState, Puppet>());
-		Static(typeof(PuppetMaster), "_gameState", ActiveState.Interface);
-		Static(typeof(Master), "_caller", new Caller());
-		Static(typeof(Master), "started", true);
+		World.Fresh();
 		GameObject s = World.Make("_stats", null, typeof(StatsCentral), typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats), typeof(PrefabIdentifier));
 		GameStats stats = s.GetComponent<GameStats>();
 		stats.settingsStats = s.GetComponent<SettingsStats>();
@@ -36,7 +30,7 @@ public class MenuTests2
 	{
 		MissionMaster.achievementVOs = new Dictionary<string, AchievementVO>();
 		MissionMaster.achievements = new AchievementSlot[0];
-		Static(typeof(MissionMaster), "_caller", null);
+		World.Set(typeof(MissionMaster), "_caller", null);
 		Fpi("setAchievements");
 	}
 
@@ -158,9 +152,9 @@ public class MenuTests2
 	public void M15_PauseThenHoldBFillsTheMeterAndQuitsTheGame()
 	{
 		Boot();
-		Static(typeof(PuppetMaster), "_gameState", ActiveState.Play);
-		Static(typeof(GameMaster), "_canPause", true);
-		Static(typeof(GameMaster), "_caller", new Caller());
+		World.Set(typeof(PuppetMaster), "_gameState", ActiveState.Play);
+		World.Set(typeof(GameMaster), "_canPause", true);
+		World.Set(typeof(GameMaster), "_caller", new Caller());
 		PlayerManager.everyoneCanInteract = true;
 		// what the level's GameMaster.initialized hooks up
 		GameMaster.caller.Listen("callPause", FPI.instance.onPause);

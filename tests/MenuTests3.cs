@@ -10,13 +10,7 @@ public class MenuTests3
 	// an empty world after the boot: Master started, the profile there, the session made, no player yet
 	static GameStats Boot(string mode)
 	{
-		Host.Clear();
-		Host.errors.Clear();
-		World.Set(typeof(PuppetMaster), "staticPuppets", new Dictionary<ActiveState, Puppet>());
-		World.Set(typeof(PuppetMaster), "_gameState", ActiveState.Interface);
-		World.Set(typeof(Master), "_caller", new Caller());
-		World.Set(typeof(Master), "started", true);
-		World.Set(typeof(Pooled), "cache", new Dictionary<string, Stack<GameObject>>());
+		World.Fresh();
 		GameObject s = World.Make("_stats", null, typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats));
 		GameStats stats = Master.stats = s.GetComponent<GameStats>();
 		stats.settingsStats = s.GetComponent<SettingsStats>();

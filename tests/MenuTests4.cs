@@ -10,13 +10,7 @@ public class MenuTests4
 	// started, then hidden and inited as UI.begin does
 	static void Boot(Action<Transform> build, params string[] pages)
 	{
-		Host.Clear();
-		Host.errors.Clear();
-		World.Set(typeof(PuppetMaster), "staticPuppets", new Dictionary<ActiveState, Puppet>());
-		World.Set(typeof(PuppetMaster), "_gameState", ActiveState.Interface);
-		World.Set(typeof(Master), "_caller", new Caller());
-		World.Set(typeof(Master), "started", true);
-		World.Set(typeof(Pooled), "cache", new Dictionary<string, Stack<GameObject>>());
+		World.Fresh();
 		World.Set(typeof(UI), "toInit", new List<UI>());
 		GameObject s = World.Make("_stats", null, typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats));
 		Master.stats = s.GetComponent<GameStats>();

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 
@@ -34,6 +35,18 @@ static class World
 			if (f != null) return (T)f.GetValue(f.IsStatic ? null : target);
 		}
 		throw new MissingFieldException(target.GetType().Name, field);
+	}
+
+	// an empty world in the interface state after the boot: Master started with a new bus, no puppets, no pool
+	public static void Fresh()
+	{
+		UnityEngine.Host.Clear();
+		UnityEngine.Host.errors.Clear();
+		Set(typeof(PuppetMaster), "staticPuppets", new Dictionary<ActiveState, Puppet>());
+		Set(typeof(PuppetMaster), "_gameState", ActiveState.Interface);
+		Set(typeof(Master), "_caller", new Caller());
+		Set(typeof(Master), "started", true);
+		Set(typeof(Pooled), "cache", new Dictionary<string, Stack<GameObject>>());
 	}
 
 	public static void Frames(int n) { UnityEngine.Host.Run(n); }
