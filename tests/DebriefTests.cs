@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -24,7 +25,10 @@ public class DebriefTests
 	static void DebriefPage(Transform ui)
 	{
 		foreach (string name in new[] { "pressStart2", "Spotlight", "sc_debriefCollector", "pop_Winner", "whiteFlash", "DarkBG4", "versusLost", "DarkBG",
-			"coloredBG1", "coloredBG2", "coloredBG3", "coloredBG4" }) World.Make(name, ui, typeof(Page));
+			"coloredBG1", "coloredBG2", "coloredBG3", "coloredBG4", "versus", "versus2", "versus3", "versusWarning", "tournamentWon",
+			"tournamentWonNoShowdown", "sc_noPageForBomb", "goatoverlay", "MainInterfaceParallax", "sc_modeSelect", "sc_mainMenu",
+			"GameModeSelecter2", "sc_cameoList", "DarkBG3" }) World.Make(name, ui, typeof(Page));
+		Menus.ModeMenu(ui);
 		World.Make("finish", ui, typeof(tk2dSprite), typeof(TranslatorImage));
 		UI.getItem("pop_Winner").AddComponent<Cover>();
 		World.Make("transition", ui, typeof(Cover), typeof(Transition));
@@ -46,6 +50,16 @@ public class DebriefTests
 			c.tokenSlots = new[] { World.Make("token1", column.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>(),
 				World.Make("token2", column.transform, typeof(tk2dSprite)).GetComponent<tk2dSprite>() };
 			toto.GetComponent<UIToto>().column = c;
+			// its two medal sockets (the medal's art and title) and their shadows
+			Transform medals = World.Make("medals", column.transform).transform, shadows = World.Make("shadows", medals).transform;
+			for (int m = 1; m <= 2; m++)
+			{
+				World.Make("medal" + m, shadows, typeof(tk2dSprite));
+				GameObject medal = World.Make("medal" + m, medals);
+				World.Make("image", medal.transform, typeof(tk2dSprite));
+				World.Make("text", medal.transform, typeof(tk2dSprite), typeof(TranslatorImage));
+				medal.AddComponent<MedalDisplay>();
+			}
 		}
 		// the interface's pooled prefabs: the reward star and its circle
 		foreach (Type kind in new[] { typeof(RewardStar), typeof(Ticercle) })
@@ -106,8 +120,17 @@ public class DebriefTests
 		Assert.Empty(Host.errors);
 	}
 
+	// the medals shown on a team's column: their pictures once their art shows with its shadow under it
+	static List<string> Medals(Team team)
+	{
+		Transform medals = Array.Find(UnityEngine.Object.FindObjectsOfType<DebriefColumn>(), c => c.myTeam == team).transform.FindChild("medals");
+		return new[] { 1, 2 }.Select(n => medals.FindChild("medal" + n + "/image").GetComponent<tk2dSprite>()).Where(image => image.renderer.enabled
+			&& medals.FindChild("shadows/" + image.transform.parent.name).renderer.enabled && image.CurrentSprite.name != "").Select(image => image.CurrentSprite.name).ToList();
+	}
+
 	// D6, D7: the tournament's last match: its winner's token ends the tournament, the medals go to the teams from their
-	// stats, the winner's colour and popup show with fireworks, the columns go down for the medals, then "press start"
+	// stats, the winner's colour and popup show with fireworks, the columns go down and the medals land on them in turn,
+	// then "press start"; after it, endOnWinner takes the game back to the mode menu
 	[Fact]
 	public void TournamentEndGivesMedalsFromStatsAndCelebratesTheWinner()
 	{
@@ -121,8 +144,6 @@ public class DebriefTests
 		World.Frames(900);
 		Assert.True(FPI.last);
 		Assert.True(human.playerStats.hasWon);
-		Assert.Contains("moneygrubber", FPI.instance.medalsToPlayers[PlayerManager.teams.IndexOf(human)]);
-		Assert.InRange(FPI.instance.medalsToPlayers[PlayerManager.teams.IndexOf(computer)].Count, 1, 2);
 		Assert.Contains("moneygrubber", Master.stats.progressionStats.medalsShown);
 		Assert.True(UI.getPage("coloredBG" + human.players[0].color).shown);
 		Assert.True(UI.getPage("pop_Winner").shown);
@@ -131,6 +152,22 @@ public class DebriefTests
 
 		World.Frames(400);
 		Assert.True(UI.getPage("pressStart2").shown);
+		Assert.Contains("medal_moneygrubber", Medals(human));
+		Assert.NotEmpty(Medals(computer));
+		Assert.Equal(FPI.randOrder.Count, Medals(human).Count + Medals(computer).Count);
+
+		// "press start" after the winner (endOnWinner): the game ends, back to a new session on the mode menu (its balloon goat still there)
+		FPI.isThereAFloatingGoat = true;
+		FPI.instance.endDebrief(null);
+		World.Frames(60);
+		Assert.False(FPI.last);
+		Assert.Equal("dummy", Application.loadedLevelName);
+		Assert.False(UI.getPage("sc_debrief").shown);
+		Assert.True(UI.getPage("sc_modeSelect").shown);
+		Assert.True(UI.getPage("GameModeSelecter").shown);
+		Assert.Same(FPI.normalSessionStats, FPI.sessionStats);
+		Assert.Equal("Goat Chase", FPI.sessionStats.currentMode);
+		Assert.Empty(PlayerManager.teams);
 		Assert.Empty(Host.errors);
 	}
 

@@ -35,6 +35,7 @@ static class Matches
 		World.Set(typeof(PuppetMaster), "_playState", ActiveState.Play);
 		World.Set(typeof(Master), "_caller", new Caller());
 		World.Set(typeof(Master), "started", true);
+		FPI.unlockShow.Clear();
 		World.Set(typeof(GameMaster), "_caller", null);
 		World.Set(typeof(GameMaster), "helper", null);
 		World.Set(typeof(UI), "started", false);
@@ -173,5 +174,81 @@ static class Matches
 		foreach (string e in events) { string x = e; GameMaster.caller.Listen(x, () => heard.Add(x)); }
 		World.Frames(200);
 		return heard;
+	}
+}
+
+// The menus' scene builders that tests of several screens share.
+static class Menus
+{
+	// the game-mode menu of the "UI" scene: its mode panels (Goat Chase above, Team Explosive Goat below) and its team backdrop
+	public static void ModeMenu(Transform ui)
+	{
+		Transform menu = World.Make("GameModeSelecter", ui, typeof(Page), typeof(Puppet), typeof(GameModeSelecter)).transform;
+		menu.GetComponent<Puppet>().activeState = ActiveState.Interface;
+		Mode(menu, "Goat Chase", 300);
+		Mode(menu, "Team Explosive Goat", 200);
+		World.Make("backgroundMulti", ui, typeof(tk2dClippedSprite));
+		World.Make("vsBlock", World.Make("vs", ui).transform, typeof(tk2dClippedSprite));
+	}
+
+	// the achievements as the boot registers them (the level select shows the progress of those that open levels)
+	public static void Achievements()
+	{
+		PlayerPrefs.DeleteKey("missions");
+		MissionMaster.achievementVOs = new Dictionary<string, AchievementVO>();
+		MissionMaster.achievements = new AchievementSlot[0];
+		World.Set(typeof(MissionMaster), "_caller", null);
+		typeof(FPI).GetMethod("setAchievements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(FPI.instance, null);
+	}
+
+	// the level-select screen (outside the "UI" root, so UI.begin does not init its settings items): the carousel and its thumbnails, the token row, the arrow pads, the game settings
+	// containers; the pooled token of the row
+	public static void LevelSelect()
+	{
+		Host.RegisterResource("CarousselComplementItem", Host.Asset("CarousselComplementItem", go =>
+		{
+			go.AddComponent<Puppet>().activeState = ActiveState.Interface;
+			World.Make("goat", go.transform, typeof(MeshRenderer));
+			World.Make("lock", World.Make("token", go.transform, typeof(tk2dSprite)).transform);
+			go.AddComponent<CarousselComplementItem>();
+			go.AddComponent<Pooled>();
+		}));
+		GameObject thumb = Host.Asset("carousselItem", go =>
+		{
+			go.AddComponent<Puppet>().activeState = ActiveState.Interface;
+			go.AddComponent<ColorUnifier>();
+			GameObject meter = World.Make("holdBMeter1", World.Make("carousselMeter", go.transform).transform, typeof(tk2dSprite), typeof(Meter));
+			World.Make("fill", meter.transform, typeof(tk2dSlicedSprite)).GetComponent<tk2dSlicedSprite>().dimensions = new Vector2(200, 20);
+			World.Make("levelImg", go.transform, typeof(tk2dSprite));
+			World.Make("levelName", go.transform, typeof(tk2dSprite), typeof(TranslatorImage));
+			World.Make("myHiScore", World.Make("levelHiScore", go.transform).transform, typeof(tk2dTextMesh));
+			go.AddComponent<CarousselItem>();
+		});
+		World.Make("sc_levelSelect", null, typeof(Page), typeof(ReactionFunction)).GetComponent<ReactionFunction>().function = "onShowLevelSelect";
+		World.Make("buttonSettings", null);
+		GameObject car = World.Make("caroussel", null, typeof(Page), typeof(Puppet));
+		car.GetComponent<Puppet>().activeState = ActiveState.Interface;
+		World.Set(car.AddComponent<Caroussel2>(), "originalSymbol", thumb);
+		World.Make("complement", null, typeof(CarousselComplement));
+		foreach (string n in new[] { "matches_container", "points_container", "powers_container", "levelSelectContainer",
+			"matchesExplosiveHeadHunt_container", "levelSelectContainerExplosive" }) World.Make(n, null, typeof(SettingsItem));
+		World.Make("gameSettingsButton", null, typeof(tk2dSprite));
+		LevelSelectButton left = World.Make("arrowLeft", null, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
+		LevelSelectButton right = World.Make("arrowRight", null, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
+		World.Set(left, "goLeft", true);
+		left.GetComponent<Puppet>().activeState = right.GetComponent<Puppet>().activeState = ActiveState.Interface;
+	}
+
+	// a mode panel at height y, with its blank sprites
+	static void Mode(Transform menu, string name, float y)
+	{
+		GameObject go = World.Make(name, menu, typeof(GameMode));
+		go.transform.localPosition = new Vector3(0, y, 0);
+		foreach (string part in new[] { "background", "icon1", "icon2", "label" })
+			World.Make(part, go.transform, typeof(tk2dSprite), typeof(TranslatorImage)).GetComponent<tk2dSprite>().SetSprite("mode_" + part + "_0" + (4 - y / 100));
+		World.Make("lock1", go.transform, typeof(MeshRenderer));
+		World.Make("lock2", go.transform, typeof(MeshRenderer));
+		go.GetComponent<GameMode>().minimumPlayers = 2;
+		go.GetComponent<GameMode>().maximumPlayers = 4;
 	}
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -37,54 +36,20 @@ public class MenuTests3
 		GameStats stats = Boot("Collector");
 		stats.progressionStats.levels[1].bestScore = 12345;
 		// the achievements as the boot registers them; 4 of the 10 token parts that open Goat Gate Galore
-		PlayerPrefs.DeleteKey("missions");
-		MissionMaster.achievementVOs = new Dictionary<string, AchievementVO>();
-		MissionMaster.achievements = new AchievementSlot[0];
-		World.Set(typeof(MissionMaster), "_caller", null);
-		typeof(FPI).GetMethod("setAchievements", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(FPI.instance, null);
+		Menus.Achievements();
 		MissionMaster.incrementMission("tokenPartGained", 4);
 		World.Set(FPI.instance, "alreadyLevel", false);
 		PlayerManager.addPlayer(new PlayerInfo(1, 1, false));
 		MultiPlayerInterface.whichPlayerPressed = 1;
 
-		Host.RegisterResource("CarousselComplementItem", Host.Asset("CarousselComplementItem", go =>
-		{
-			go.AddComponent<Puppet>().activeState = ActiveState.Interface;
-			World.Make("goat", go.transform, typeof(MeshRenderer));
-			World.Make("lock", World.Make("token", go.transform, typeof(tk2dSprite)).transform);
-			go.AddComponent<CarousselComplementItem>();
-			go.AddComponent<Pooled>();
-		}));
-		GameObject thumb = Host.Asset("carousselItem", go =>
-		{
-			go.AddComponent<Puppet>().activeState = ActiveState.Interface;
-			go.AddComponent<ColorUnifier>();
-			GameObject meter = World.Make("holdBMeter1", World.Make("carousselMeter", go.transform).transform, typeof(tk2dSprite), typeof(Meter));
-			World.Make("fill", meter.transform, typeof(tk2dSlicedSprite)).GetComponent<tk2dSlicedSprite>().dimensions = new Vector2(200, 20);
-			World.Make("levelImg", go.transform, typeof(tk2dSprite));
-			World.Make("levelName", go.transform, typeof(tk2dSprite), typeof(TranslatorImage));
-			World.Make("myHiScore", World.Make("levelHiScore", go.transform).transform, typeof(tk2dTextMesh));
-			go.AddComponent<CarousselItem>();
-		});
-		LevelSelectButton left = null, right = null;
-		CarousselComplement tokens = null;
 		Host.Build(() =>
 		{
 			foreach (string n in new[] { "sc_modeSelect", "pressStartLevel", "sc_debriefWall", "sc_debrief" }) World.Make(n, null, typeof(Page));
-			World.Make("sc_levelSelect", null, typeof(Page), typeof(ReactionFunction)).GetComponent<ReactionFunction>().function = "onShowLevelSelect";
-			World.Make("buttonSettings", null);
 			World.Set(FPI.instance, "mainInterface", World.Make("MainInterfaceParallax", null).transform);
-			GameObject car = World.Make("caroussel", null, typeof(Page), typeof(Puppet));
-			car.GetComponent<Puppet>().activeState = ActiveState.Interface;
-			World.Set(car.AddComponent<Caroussel2>(), "originalSymbol", thumb);
-			tokens = World.Make("complement", null, typeof(CarousselComplement)).GetComponent<CarousselComplement>();
-			foreach (string n in new[] { "matches_container", "points_container", "powers_container", "levelSelectContainer" }) World.Make(n, null, typeof(SettingsItem));
-			World.Make("gameSettingsButton", null, typeof(tk2dSprite));
-			left = World.Make("arrowLeft", null, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
-			right = World.Make("arrowRight", null, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
-			World.Set(left, "goLeft", true);
-			left.GetComponent<Puppet>().activeState = right.GetComponent<Puppet>().activeState = ActiveState.Interface;
+			Menus.LevelSelect();
 		});
+		LevelSelectButton left = GameObject.Find("arrowLeft").GetComponent<LevelSelectButton>(), right = GameObject.Find("arrowRight").GetComponent<LevelSelectButton>();
+		CarousselComplement tokens = CarousselComplement.inst;
 		World.Frames(3);
 
 		// from the mode menu: the carousel opens on Toto Temple, its best score under it, Goat Gate Galore locked at its far left
@@ -124,7 +89,6 @@ public class MenuTests3
 		Assert.Equal("level_10_teleport", FPI.currentInfo.systemName);
 		Assert.Same(locked, Thumb(0));
 		Assert.Equal("level_06_volcano", Thumb(-1750).levelName);
-		ControllerPage.inputBlocked = false;
 		Assert.Empty(Host.errors);
 	}
 

@@ -3,11 +3,11 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// M7 character select, M8 team select: the menu's totos (MainChars of the interface) dash on the rooms' pads and walk to the team clips.
+// M7 character select, M8 team select and "Set Teams": the menu's totos (MainChars of the interface) dash on the rooms' pads and walk to the team clips.
 public class MenuTests4
 {
 	// the "UI" scene after the boot: Master started, the profile there, its pages as given; the scene's objects built as it loads,
-	// started, then hidden and inited as UI.begin does
+	// started (three frames: the carousel makes its thumbnails in its second), then hidden and inited as UI.begin does
 	static void Boot(Action<Transform> build, params string[] pages)
 	{
 		World.Fresh();
@@ -33,7 +33,7 @@ public class MenuTests4
 			foreach (string p in pages) World.Make(p, root.transform, typeof(Page));
 			build(root.transform);
 		});
-		World.Frames(2);
+		World.Frames(3);
 		UI.started = true;
 		Master.caller.Call("initOnBegin");
 		foreach (UI ui in root.GetComponentsInChildren<UI>(true)) ui.init();
@@ -148,19 +148,6 @@ public class MenuTests4
 		Assert.Empty(Host.errors);
 	}
 
-	// a mode panel of the game-mode menu at height y, with its blank sprites
-	static void Mode(Transform menu, string name, float y)
-	{
-		GameObject go = World.Make(name, menu, typeof(GameMode));
-		go.transform.localPosition = new Vector3(0, y, 0);
-		foreach (string part in new[] { "background", "icon1", "icon2", "label" })
-			World.Make(part, go.transform, typeof(tk2dSprite), typeof(TranslatorImage)).GetComponent<tk2dSprite>().SetSprite("mode_" + part + "_0" + (4 - y / 100));
-		World.Make("lock1", go.transform, typeof(MeshRenderer));
-		World.Make("lock2", go.transform, typeof(MeshRenderer));
-		go.GetComponent<GameMode>().minimumPlayers = 2;
-		go.GetComponent<GameMode>().maximumPlayers = 4;
-	}
-
 	// players 1 and 2 hold their sticks while the totos walk on the floor (resting on it as the physics would)
 	static void Walk(float x1, float x2, int frames, params MainChar[] totos)
 	{
@@ -179,12 +166,8 @@ public class MenuTests4
 		MainChar one = null, two = null;
 		Boot(ui =>
 		{
-			Transform menu = World.Make("GameModeSelecter", ui, typeof(Page), typeof(Puppet), typeof(GameModeSelecter)).transform;
-			menu.GetComponent<Puppet>().activeState = ActiveState.Interface;
-			Mode(menu, "Goat Chase", 300);
-			Mode(menu, "Team Explosive Goat", 200);
-			World.Make("backgroundMulti", ui, typeof(tk2dClippedSprite));
-			World.Make("vsBlock", World.Make("vs", ui).transform, typeof(tk2dClippedSprite));
+			Menus.ModeMenu(ui);
+			Menus.LevelSelect();
 			Transform page = UI.getItem("sc_modeSelect").transform;
 			ReactionFunction onShow = page.gameObject.AddComponent<ReactionFunction>();
 			onShow.function = "onShowGameMode";
@@ -200,6 +183,7 @@ public class MenuTests4
 		// as FPI.begin finds them
 		TeamSelecter.teams = new[] { new[] { UI.getItem("team1-1").transform, UI.getItem("team1-2").transform }, new[] { UI.getItem("team2-1").transform, UI.getItem("team2-2").transform } };
 		TeamSelecter.teamAssoc.Clear();
+		Menus.Achievements();
 		World.Set(FPI.instance, "mainInterface", UI.getItem("MainInterfaceParallax").transform);
 		// two humans took blue and red on the character screen
 		for (int c = 1; c <= 4; c++) PlayerManager.addPlayer(new PlayerInfo(c, c <= 2 ? c : -1, false));
@@ -240,6 +224,16 @@ public class MenuTests4
 		FPI.instance.gotoLevelSelectFromMode(null);
 		Assert.True(UI.getPage("sc_modeSelect").shown);
 		Assert.Empty(PlayerManager.teams);
+
+		// red goes right again: the teams are good, "proceed" ("Set Teams") makes them from the totos' sides, the levels come
+		Walk(0, 1, 40, one, two);
+		Walk(0, 0, 30, one, two);
+		FPI.instance.gotoLevelSelectFromMode(null);
+		Assert.Equal(2, PlayerManager.teams.Count);
+		Assert.Equal(new[] { PlayerManager.getPlayerInfoFromPlayer(1) }, PlayerManager.teams[0].players);
+		Assert.Equal(new[] { PlayerManager.getPlayerInfoFromPlayer(2) }, PlayerManager.teams[1].players);
+		Assert.True(UI.getPage("sc_levelSelect").shown);
+		Assert.False(UI.getPage("sc_modeSelect").shown);
 		Assert.Empty(Host.errors);
 	}
 }

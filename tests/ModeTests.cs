@@ -184,6 +184,44 @@ public class ModeTests
 		Assert.Empty(Host.errors);
 	}
 
+	// D8: with the Random cameo chosen, the level's start bubble gets a random unlocked cameo (the level's token, the only one
+	// unlocked): the orb's goat falls in as that token, and the player who takes it carries the same token, not a goat
+	[Fact]
+	public void D8_TheStartBubbleGivesTheCarriedCameo()
+	{
+		Matches.Reset("Goat Chase", false);
+		FPI.currentCameo = CameoCollection.inst.findCameo("Random");
+		CameoCollection.inst.findCameo("token").unlocked = true;
+		tk2dSpriteAnimation token = Host.Asset("token_level_01_toto", g => g.AddComponent<tk2dSpriteAnimation>()).GetComponent<tk2dSpriteAnimation>();
+		token.clips = new[] { new tk2dSpriteAnimationClip { name = "idle", frames = new[] { new tk2dSpriteAnimationFrame() } } };
+		World.Set(typeof(CameoList), "inst", Host.Asset("cameoList", g => g.AddComponent<CameoList>()).GetComponent<CameoList>());
+		CameoList.inst.anims = new[] { token };
+		FollowingGoat.instance = null;
+		Players.Prefab("GoatFollower", typeof(tk2dSpriteAnimator), typeof(FollowingGoat));
+		Players.Prefab("simplePts", typeof(GamePopup));
+		Players.Prefab("SlashDash", typeof(tk2dSpriteAnimator), typeof(SphereCollider), typeof(SlashDash));
+		foreach (string p in new[] { "particles/totoParticles", "particles/dust/dustParticle_1", "particles/dust/dustParticle_2", "particles/dust/dustParticle_3",
+			"particles/dust/dustParticle_4", "particles/dust/dustParticle_5" }) Players.Prefab(p, typeof(NormalParticleExplosion));
+		Matches.Play();
+		GameObject orb = null;
+		Host.Build(() =>
+		{
+			orb = World.Make("StartBubble", null, typeof(Puppet), typeof(BoxCollider));
+			World.Make("goatInside", orb.transform, typeof(Puppet), typeof(tk2dSprite), typeof(tk2dSpriteAnimator));
+			orb.AddComponent<Orb>();
+		});
+		World.Frames(100);
+		Assert.Same(token, orb.GetComponentInChildren<tk2dSpriteAnimator>().Library);
+
+		MainChar mc = PlayerManager.getPlayerInfoFromPlayer(1).mChar;
+		orb.SendMessage("weakCollision", new CollisionInfo(mc, "mainChar"));
+		World.Frames(1);
+		Assert.Same(mc, FollowingGoat.instance.myMaster);
+		Assert.Same(token, FollowingGoat.instance.GetComponent<tk2dSpriteAnimator>().Library);
+		Assert.False(FollowingGoat.instance.isGoat);
+		Assert.Empty(Host.errors);
+	}
+
 	// the art of a popup: a one-frame timeline with its "show" label
 	class Popup : Timeline
 	{

@@ -47,6 +47,9 @@ static class World
 		Set(typeof(Master), "_caller", new Caller());
 		Set(typeof(Master), "started", true);
 		Set(typeof(Pooled), "cache", new Dictionary<string, Stack<GameObject>>());
+		ControllerPage.inputBlocked = ControllerPage.inputBlocked2 = ControllerPage.inputBlocked3 = false;
+		ControllerPage.currentControllerPages.Clear();
+		FPI.unlockShow.Clear();
 	}
 
 	public static void Frames(int n) { UnityEngine.Host.Run(n); }

@@ -12,6 +12,7 @@ public class DebriefColumn : MonoBehaviour
 	public bool alreadyFinishedPoints;
 	//columns still going down before the medals show
 	public static int toLower;
+	static int medalOrder;	//medals shown so far, one after the other
 	float downY;
 
 	protected virtual void Awake()
@@ -19,6 +20,7 @@ public class DebriefColumn : MonoBehaviour
 		Master.caller.Listen("undoColumns", putAway);
 		Master.caller.Listen("hidePillars", putAway);
 		Master.caller.Listen("lowerPillars", lower);
+		Master.caller.Listen("showMedals", showMedals);
 	}
 
 	public virtual void reset()
@@ -67,6 +69,18 @@ public class DebriefColumn : MonoBehaviour
 
 	void lowered()
 	{
-		if(--toLower == 0) FPI.showMedalsForReal();
+		if(--toLower != 0) return;
+		medalOrder = 0;
+		FPI.showMedalsForReal();
+	}
+
+	//the team's medals land on the medal displays of the column, in turn
+	void showMedals()
+	{
+		if(!gameObject.activeSelf || myTeam == null) return;
+		int team = PlayerManager.teams.IndexOf(myTeam);
+		List<string> medals = FPI.instance.medalsToPlayers[team];
+		foreach(MedalDisplay m in GetComponentsInChildren<MedalDisplay>())
+			if(medals.Count > 0) m.showMedal(medals, team, medalOrder++);
 	}
 }
