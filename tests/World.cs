@@ -50,6 +50,7 @@ static class World
 		ControllerPage.inputBlocked = ControllerPage.inputBlocked2 = ControllerPage.inputBlocked3 = false;
 		ControllerPage.currentControllerPages.Clear();
 		FPI.unlockShow.Clear();
+		GameMaster.helper = null;
 	}
 
 	public static void Frames(int n) { UnityEngine.Host.Run(n); }
