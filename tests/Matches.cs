@@ -180,6 +180,17 @@ static class Matches
 // The menus' scene builders that tests of several screens share.
 static class Menus
 {
+	// the cameo list of the "UI" scene with its frame, slider and pointer, and the cameo unlock popup
+	public static void CameoPages(Transform ui)
+	{
+		GameObject list = World.Make("sc_cameoList", ui, typeof(Page), typeof(ControllerPage), typeof(CameoList));
+		list.GetComponent<CameoList>().anims = new tk2dSpriteAnimation[0];
+		World.Make("notice", World.Make("slider", World.Make("frame", list.transform).transform).transform.parent);
+		World.Make("inside", list.transform);
+		World.Make("text", World.Make("pointer", World.Make("pointer", list.transform).transform).transform, typeof(tk2dTextMesh));
+		World.Make("icon", World.Make("cadre", World.Make("sc_unlock_cameo", ui, typeof(Page)).transform).transform, typeof(tk2dSprite), typeof(CenteredImage));
+	}
+
 	// the game-mode menu of the "UI" scene: its mode panels (Goat Chase above, Team Explosive Goat below) and its team backdrop
 	public static void ModeMenu(Transform ui)
 	{

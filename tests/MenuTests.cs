@@ -300,8 +300,6 @@ public class MenuTests
 		{
 			dark = Make<Page>("DarkBG", root);
 			menu = Make<Page>("m5_menu", root, typeof(ControllerPage));
-			World.Set(menu.GetComponent<ControllerPage>(), "commandTriggers", new List<InputType>());
-			World.Set(menu.GetComponent<ControllerPage>(), "commandFunctions", new List<string>());
 			button = Make<Button>("m5_button", menu.transform, typeof(ArtTimeline));
 			button.selectFunction = "";
 			button.transform.position = new Vector3(0, 0, 10);
@@ -350,8 +348,6 @@ public class MenuTests
 		{
 			settings = Make<ControllerPage>("m6_settings", root, typeof(Page), typeof(ControllerInterface), typeof(MultiPlayerInterface));
 			World.Set(settings, "navigation", InputType.Vertical);
-			World.Set(settings, "commandTriggers", new List<InputType>());
-			World.Set(settings, "commandFunctions", new List<string>());
 			// the sound slider is highlighted and steered like a settings item
 			sound = Make<Slider>("sound", settings.transform, typeof(ControllerSelectable), typeof(ControllerInterface), typeof(MultiPlayerInterface));
 			sound.changeFunction = "onSoundSliderChange";

@@ -293,16 +293,9 @@ public class MenuTests2
 		UnityEngine.Host.Build(() =>
 		{
 			Pages("DarkBG2", "DarkBG3", "DarkBG5", "pressToSettings", "sc_mainMenu", "escToQuit");
-			GameObject list = World.Make("sc_cameoList", null, typeof(Page), typeof(ControllerPage), typeof(CameoList));
-			World.Set(list.GetComponent<ControllerPage>(), "commandTriggers", new List<InputType>());
-			World.Set(list.GetComponent<ControllerPage>(), "commandFunctions", new List<string>());
-			list.GetComponent<CameoList>().anims = new tk2dSpriteAnimation[0];
-			World.Make("notice", World.Make("slider", World.Make("frame", list.transform).transform).transform.parent);
-			World.Make("inside", list.transform);
-			World.Make("text", World.Make("pointer", World.Make("pointer", list.transform).transform).transform, typeof(tk2dTextMesh));
+			Menus.CameoPages(null);
 			GameObject code = World.Make("sc_enterCodePC", null, typeof(Page), typeof(CameoCode));
 			World.Make("input", code.transform, typeof(tk2dTextMesh));
-			World.Make("icon", World.Make("cadre", World.Make("sc_unlock_cameo", null, typeof(Page)).transform).transform, typeof(tk2dSprite), typeof(CenteredImage));
 		});
 		// as FPI.begin2 does: the collection, the default cameo, the grid
 		new CameoCollection();

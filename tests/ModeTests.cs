@@ -138,14 +138,7 @@ public class ModeTests
 	{
 		UI.getItem("NextCameoUnlockGauge").GetComponentInChildren<tk2dSlicedSprite>().dimensions = new Vector2(200, 20);
 		World.Make("DarkBG3", ui, typeof(Page));
-		GameObject list = World.Make("sc_cameoList", ui, typeof(Page), typeof(ControllerPage), typeof(CameoList));
-		World.Set(list.GetComponent<ControllerPage>(), "commandTriggers", new List<InputType>());
-		World.Set(list.GetComponent<ControllerPage>(), "commandFunctions", new List<string>());
-		list.GetComponent<CameoList>().anims = new tk2dSpriteAnimation[0];
-		World.Make("notice", World.Make("slider", World.Make("frame", list.transform).transform).transform.parent);
-		World.Make("inside", list.transform);
-		World.Make("text", World.Make("pointer", World.Make("pointer", list.transform).transform).transform, typeof(tk2dTextMesh));
-		World.Make("icon", World.Make("cadre", World.Make("sc_unlock_cameo", ui, typeof(Page)).transform).transform, typeof(tk2dSprite), typeof(CenteredImage));
+		Menus.CameoPages(ui);
 	}
 
 	// D8: at a debrief the cameo gauge fills with the match's points; full, it unlocks a random locked cameo and shows it; an
