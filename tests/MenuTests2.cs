@@ -235,8 +235,11 @@ public class MenuTests2
 		Master.eventMode = false;
 		Players(2);
 		tk2dClippedSprite bgTeam = null, vsBlock = null;
+		PhysicalButton pad = null;
 		UnityEngine.Host.Build(() =>
 		{
+			pad = World.Make("modePad", null, typeof(Puppet), typeof(PhysicalButton)).GetComponent<PhysicalButton>();
+			World.Set(pad, "function", "selectNextMode");
 			Pages("escToQuit", "pressToSettings", "sc_modeSelect", "sc_mainMenu", "pressStartMode");
 			Transform menu = World.Make("GameModeSelecter", null, typeof(Page), typeof(Puppet), typeof(GameModeSelecter)).transform;
 			menu.GetComponent<Puppet>().activeState = ActiveState.Interface;
@@ -258,7 +261,8 @@ public class MenuTests2
 		Assert.True(menu.FindChild("Team Explosive Goat").FindChild("lock1").renderer.enabled);
 		Assert.Equal(0f, vsBlock.ClipRect.height);
 
-		FPI.instance.selectNextMode();
+		// a toto dashes onto the mode pad
+		pad.touch(null, Vector3.up);
 		Assert.Equal("Collector", FPI.sessionStats.currentMode);
 		stats.progressionStats.unlockKeys.Add("teamExplosive");
 		FPI.instance.gotoModeSelectFromCharScreen(null);
@@ -290,8 +294,10 @@ public class MenuTests2
 			World.Make("cameoImg", go.transform, typeof(tk2dSprite));
 			World.Make("new", go.transform, typeof(MeshRenderer));
 		}));
+		GameObject hint = null;
 		UnityEngine.Host.Build(() =>
 		{
+			hint = World.Make("beastShowCode", null, typeof(tk2dSpriteAnimator), typeof(BeastShowCode));
 			Pages("DarkBG2", "DarkBG3", "DarkBG5", "pressToSettings", "sc_mainMenu", "escToQuit");
 			Menus.CameoPages(null);
 			GameObject code = World.Make("sc_enterCodePC", null, typeof(Page), typeof(CameoCode));
@@ -303,6 +309,10 @@ public class MenuTests2
 		CameoCollection.inst.unlockCameo("Goat", "start");
 		CameoList.inst.feed();
 		Assert.Null(CameoList.inst.getCameoFromString("Yowan"));
+		World.Frames(1);
+		// the level select kills the code hint only once the coded cameo is in the list
+		GameMaster.caller.Call("KillToiLaCodedBeast");
+		Assert.True(hint.activeSelf);
 
 		CameoList.inst.startInputCode();
 		World.Frames(11);
@@ -310,6 +320,7 @@ public class MenuTests2
 		Input.SetInputString("nex!"); World.Frames(1);
 		FPI.instance.tryCameosCodePC(null);
 		Assert.Contains("Yowan", stats.progressionStats.cameoUnlockKeys);
+		Assert.False(hint.activeSelf);
 		Assert.True(UI.getPage("sc_unlock_cameo").shown);
 		Assert.False(UI.getPage("sc_enterCodePC").shown);
 		// the hidden cameo now has a cell of the grid, highlighted

@@ -19,7 +19,7 @@ public class BeastShowCode : MonoBehaviour
 
 	private void onKillToiLaCodedBeast()
 	{
-		if (CameoList.inst.getCameoFromString("Robin") != null)
+		if (CameoList.inst.getCameoFromString("Yowan") != null)
 		{
 			GameMaster.caller.CancelListen("KillToiLaCodedBeast", onKillToiLaCodedBeast);
 			base.gameObject.SetActive(value: false);

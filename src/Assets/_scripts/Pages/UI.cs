@@ -202,7 +202,8 @@ public class UI : MonoBehaviour {
 	public static void callFromString(string function)
 	{
 		FPI fpi = FPI.instance;
-		fpi.GetType().GetMethod(function).Invoke(fpi, new object[]{null});
+		System.Reflection.MethodInfo method = fpi.GetType().GetMethod(function);
+		method.Invoke(fpi, new object[method.GetParameters().Length]);
 	}
 
 	private void onShow(bool instant)
