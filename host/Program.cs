@@ -13,13 +13,15 @@ static class Program
 	// the "UI" scene, under one root: path of each object ("parent/child"), then its components
 	static readonly object[][] uiScene = {
 		new object[] { "UI Cam Shaker", typeof(Shaker) },
-		new object[] { "UI Cam Shaker/UI Cam", typeof(Camera), typeof(tk2dCamera), typeof(AdjustmentCamera) },
+		new object[] { "UI Cam Shaker/UI Cam", typeof(Camera), typeof(tk2dCamera), typeof(ControllerInterface), typeof(AdjustmentCamera) },
 		new object[] { "transition", typeof(Transition), typeof(PlaceholderTimeline) },
 		new object[] { "MainInterfaceParallax", typeof(Page) },
 		new object[] { "whiteFlash", typeof(Page) },
 		new object[] { "blackOutside" },
 		new object[] { "IntroDeluxeShine", typeof(tk2dSprite), typeof(tk2dSpriteAnimator) },
 		new object[] { "team1-1" }, new object[] { "team1-2" }, new object[] { "team2-1" }, new object[] { "team2-2" },
+		new object[] { "sc_AdjustScreen", typeof(Page) },
+		new object[] { "pageFlashh" },
 		new object[] { "sc_splash", typeof(Page) },
 		new object[] { "sc_splash/pop_introToto", typeof(Page), typeof(PlaceholderTimeline) },
 		new object[] { "pressStartSplash", typeof(Page) },
