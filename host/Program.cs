@@ -8,7 +8,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 
-static class Program
+public static class Program
 {
 	// the "UI" scene, under one root: path of each object ("parent/child"), then its components
 	static readonly object[][] uiScene = {
@@ -48,7 +48,31 @@ static class Program
 	static int Main(string[] args)
 	{
 		int frames = args.Length > 0 ? int.Parse(args[0]) : 600;
+		RegisterAssets(null);
 
+		// the stub scene: StubScript with its listener, the intro movie's two targets
+		Host.Build(() =>
+		{
+			GameObject target1 = build(new GameObject("fmvTarget1"), typeof(MeshRenderer));
+			GameObject target2 = build(new GameObject("fmvTarget2"), typeof(MeshRenderer), typeof(AudioSource));
+			target2.renderer.material.mainTexture = new MovieTexture();
+			StubScript stub = (StubScript)build(new GameObject("StubScript"), typeof(AudioListener), typeof(StubScript)).GetComponent<StubScript>();
+			stub.fmvTarget1 = target1;
+			stub.fmvTarget2 = target2;
+		});
+
+		Host.Run(frames);
+
+		Console.WriteLine("frames run: " + Time.frameCount + ", exceptions: " + Host.errors.Count);
+		Page[] shown = UnityEngine.Object.FindObjectsOfType<Page>().Where(p => p.shown).ToArray();
+		Console.WriteLine("stub scene left: " + (GameObject.Find("StubScript") != null));
+		Console.WriteLine("pages shown: " + string.Join(", ", shown.Select(p => p.name)));
+		return Host.errors.Count == 0 ? 0 : 1;
+	}
+
+	// the assets the boot loads: the "_stats" and "cameoInList" prefabs, and the "UI" scene, with what a test adds under its root
+	public static void RegisterAssets(Action<Transform> moreUI)
+	{
 		Host.RegisterResource("_stats", Host.Asset("_stats", go =>
 		{
 			build(go, typeof(StatsCentral), typeof(GameStats), typeof(SettingsStats), typeof(ProgressionStats), typeof(PrefabIdentifier));
@@ -78,26 +102,8 @@ static class Program
 			transition.pageLabels = false;
 			transition.eventFrame = 10;
 			transition.eventArg = "transit";
+			if (moreUI != null) moreUI(made[""].transform);
 		});
-
-		// the stub scene: StubScript with its listener, the intro movie's two targets
-		Host.Build(() =>
-		{
-			GameObject target1 = build(new GameObject("fmvTarget1"), typeof(MeshRenderer));
-			GameObject target2 = build(new GameObject("fmvTarget2"), typeof(MeshRenderer), typeof(AudioSource));
-			target2.renderer.material.mainTexture = new MovieTexture();
-			StubScript stub = (StubScript)build(new GameObject("StubScript"), typeof(AudioListener), typeof(StubScript)).GetComponent<StubScript>();
-			stub.fmvTarget1 = target1;
-			stub.fmvTarget2 = target2;
-		});
-
-		Host.Run(frames);
-
-		Console.WriteLine("frames run: " + Time.frameCount + ", exceptions: " + Host.errors.Count);
-		Page[] shown = UnityEngine.Object.FindObjectsOfType<Page>().Where(p => p.shown).ToArray();
-		Console.WriteLine("stub scene left: " + (GameObject.Find("StubScript") != null));
-		Console.WriteLine("pages shown: " + string.Join(", ", shown.Select(p => p.name)));
-		return Host.errors.Count == 0 ? 0 : 1;
 	}
 
 	static GameObject child(GameObject parent, string name, params Type[] components)

@@ -205,16 +205,22 @@ static class Menus
 	// the achievements as the boot registers them (the level select shows the progress of those that open levels)
 	public static void Achievements()
 	{
+		ForgetAchievements();
+		typeof(FPI).GetMethod("setAchievements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(FPI.instance, null);
+	}
+
+	// none registered yet, as on a fresh start of the program
+	public static void ForgetAchievements()
+	{
 		PlayerPrefs.DeleteKey("missions");
 		MissionMaster.achievementVOs = new Dictionary<string, AchievementVO>();
 		MissionMaster.achievements = new AchievementSlot[0];
 		World.Set(typeof(MissionMaster), "_caller", null);
-		typeof(FPI).GetMethod("setAchievements", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(FPI.instance, null);
 	}
 
-	// the level-select screen (outside the "UI" root, so UI.begin does not init its settings items): the carousel and its thumbnails, the token row, the arrow pads, the game settings
-	// containers; the pooled token of the row
-	public static void LevelSelect()
+	// the level-select screen, under ui (null: at the top): the carousel and its thumbnails, the token row, the arrow pads;
+	// the pooled token of the row
+	public static void LevelSelect(Transform ui)
 	{
 		Host.RegisterResource("CarousselComplementItem", Host.Asset("CarousselComplementItem", go =>
 		{
@@ -235,19 +241,24 @@ static class Menus
 			World.Make("myHiScore", World.Make("levelHiScore", go.transform).transform, typeof(tk2dTextMesh));
 			go.AddComponent<CarousselItem>();
 		});
-		World.Make("sc_levelSelect", null, typeof(Page), typeof(ReactionFunction)).GetComponent<ReactionFunction>().function = "onShowLevelSelect";
-		World.Make("buttonSettings", null);
-		GameObject car = World.Make("caroussel", null, typeof(Page), typeof(Puppet));
+		World.Make("sc_levelSelect", ui, typeof(Page), typeof(ReactionFunction)).GetComponent<ReactionFunction>().function = "onShowLevelSelect";
+		World.Make("buttonSettings", ui);
+		GameObject car = World.Make("caroussel", ui, typeof(Page), typeof(Puppet));
 		car.GetComponent<Puppet>().activeState = ActiveState.Interface;
 		World.Set(car.AddComponent<Caroussel2>(), "originalSymbol", thumb);
-		World.Make("complement", null, typeof(CarousselComplement));
-		foreach (string n in new[] { "matches_container", "points_container", "powers_container", "levelSelectContainer",
-			"matchesExplosiveHeadHunt_container", "levelSelectContainerExplosive" }) World.Make(n, null, typeof(SettingsItem));
-		World.Make("gameSettingsButton", null, typeof(tk2dSprite));
-		LevelSelectButton left = World.Make("arrowLeft", null, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
-		LevelSelectButton right = World.Make("arrowRight", null, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
+		World.Make("complement", ui, typeof(CarousselComplement));
+		World.Make("gameSettingsButton", ui, typeof(tk2dSprite));
+		LevelSelectButton left = World.Make("arrowLeft", ui, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
+		LevelSelectButton right = World.Make("arrowRight", ui, typeof(Puppet), typeof(LevelSelectButton)).GetComponent<LevelSelectButton>();
 		World.Set(left, "goLeft", true);
 		left.GetComponent<Puppet>().activeState = right.GetComponent<Puppet>().activeState = ActiveState.Interface;
+	}
+
+	// the game settings containers of the level select, made after the boot so that UI.begin does not init them
+	public static void GameSettings()
+	{
+		foreach (string n in new[] { "matches_container", "points_container", "powers_container", "levelSelectContainer",
+			"matchesExplosiveHeadHunt_container", "levelSelectContainerExplosive" }) World.Make(n, null, typeof(SettingsItem));
 	}
 
 	// a mode panel at height y, with its blank sprites

@@ -33,29 +33,41 @@ public class MenuTests3
 	[Fact]
 	public void M10_CarouselTurnsWithTheArrowPadsAndShowsScoresLocksAndTokens()
 	{
-		GameStats stats = Boot("Collector");
+		// the start as the host plays it, on a fresh profile (Giga Geysers and Goat Gate Galore locked), the level select in the
+		// "UI" scene: the boot hides its pages and brings the title
+		World.Fresh();
+		World.Set(typeof(Master), "started", false);
+		Master.fromStub = UI.started = UI.exists = false;
+		PlayerPrefs.DeleteAll();
+		Menus.ForgetAchievements();
+		Program.RegisterAssets(ui =>
+		{
+			foreach (string n in new[] { "sc_modeSelect", "pressStartLevel", "sc_debriefWall", "sc_debrief" }) World.Make(n, ui, typeof(Page));
+			Menus.LevelSelect(ui);
+		});
+		Master.start();
+		World.Frames(100);
+		Assert.True(UI.getPage("sc_splash").shown);
+		Assert.False(UI.getPage("caroussel").gameObject.activeSelf);
+		Host.Build(Menus.GameSettings);
+		GameStats stats = Master.stats;
 		stats.progressionStats.levels[1].bestScore = 12345;
-		// the achievements as the boot registers them; 4 of the 10 token parts that open Goat Gate Galore
-		Menus.Achievements();
+		// 4 of the 10 token parts that open Goat Gate Galore; one human, in Collector
 		MissionMaster.incrementMission("tokenPartGained", 4);
-		World.Set(FPI.instance, "alreadyLevel", false);
+		PlayerManager.playerInfos = new List<PlayerInfo>();
+		PlayerManager.teams = new List<Team>();
 		PlayerManager.addPlayer(new PlayerInfo(1, 1, false));
 		MultiPlayerInterface.whichPlayerPressed = 1;
-
-		Host.Build(() =>
-		{
-			foreach (string n in new[] { "sc_modeSelect", "pressStartLevel", "sc_debriefWall", "sc_debrief" }) World.Make(n, null, typeof(Page));
-			World.Set(FPI.instance, "mainInterface", World.Make("MainInterfaceParallax", null).transform);
-			Menus.LevelSelect();
-		});
+		FPI.sessionStats.currentMode = "Collector";
 		LevelSelectButton left = GameObject.Find("arrowLeft").GetComponent<LevelSelectButton>(), right = GameObject.Find("arrowRight").GetComponent<LevelSelectButton>();
 		CarousselComplement tokens = CarousselComplement.inst;
-		World.Frames(3);
 
 		// from the mode menu: the carousel opens on Toto Temple, its best score under it, Goat Gate Galore locked at its far left
 		FPI.instance.gotoLevelSelectFromMode(null);
 		Assert.Equal("level_01_toto", FPI.currentInfo.systemName);
 		Assert.True(UI.getPage("sc_levelSelect").shown);
+		World.Frames(20);
+		Assert.True(UI.getPage("caroussel").shown);
 		Assert.Equal("level_01_toto_training", Sprite(Thumb(0), "levelImg"));
 		Assert.Equal("12,345", Thumb(0).GetComponentInChildren<tk2dTextMesh>().text);
 		CarousselItem locked = Thumb(-1750);
@@ -89,6 +101,7 @@ public class MenuTests3
 		Assert.Equal("level_10_teleport", FPI.currentInfo.systemName);
 		Assert.Same(locked, Thumb(0));
 		Assert.Equal("level_06_volcano", Thumb(-1750).levelName);
+		Assert.Equal("level_lock_shields_english", Sprite(Thumb(-1750), "levelImg"));
 		Assert.Empty(Host.errors);
 	}
 

@@ -167,7 +167,8 @@ public class MenuTests4
 		Boot(ui =>
 		{
 			Menus.ModeMenu(ui);
-			Menus.LevelSelect();
+			Menus.LevelSelect(null);
+			Menus.GameSettings();
 			Transform page = UI.getItem("sc_modeSelect").transform;
 			ReactionFunction onShow = page.gameObject.AddComponent<ReactionFunction>();
 			onShow.function = "onShowGameMode";

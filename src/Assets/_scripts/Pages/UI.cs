@@ -60,6 +60,12 @@ public class UI : MonoBehaviour {
 			PuppetMaster.WaitToDo(beginWhenLoaded, 0, ActiveState.Generic);
 			return;
 		}
+		//the scene's objects start first, and run the set-up they leave to a later tick (Caroussel2 makes its thumbnails)
+		PuppetMaster.WaitToDo(beginWhenSetUp, 2, ActiveState.Generic);
+	}
+
+	private static void beginWhenSetUp()
+	{
 		started = true;
 		List<UI> all = new List<UI>(toInit);
 		toInit.Clear();
