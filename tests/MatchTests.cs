@@ -36,16 +36,27 @@ public class MatchTests
 		Assert.Equal(ActiveState.Play, GameMaster.gameState);
 		Assert.False(UI.getPage("sc_pause").shown);
 
+		// powers started, then a restart before the box comes: the new level has none until its own "startPower"
+		FPI.sessionStats.powerupFrequency = 1;
+		GameMaster.caller.Call("startPower");
 		GameMaster.restart();
 		World.Frames(10);
 		Assert.Equal("level_01_toto", Application.loadedLevelName);
 		Assert.Equal(2, PlayerManager.allChars.Length);
 		Assert.NotNull(GameMaster.helper);
+		World.Frames(1500);
+		Assert.Empty(UnityEngine.Object.FindObjectsOfType<BonusBlock>());
 
+		// quitting likewise: the level's delays and updates end with it
+		GameMaster.caller.Call("startPower");
 		GameMaster.endGameplay();
 		World.Frames(2);
 		Assert.Equal("dummy", Application.loadedLevelName);
 		Assert.Equal(ActiveState.Interface, GameMaster.gameState);
+		bool propagated = false;
+		GameMaster.caller.Listen("propagate", () => propagated = true);
+		World.Frames(1500);
+		Assert.False(propagated);
 		Assert.Empty(Host.errors);
 	}
 

@@ -328,6 +328,8 @@ public class GameHelper
         PlayerManager.endLevel();
         AdjustmentCamera.instance.associatedCam = null;
         FollowingGoatTeam.inst = null;
+        PuppetMaster.StopWaitToDo("spawnBonus");
+        PuppetMaster.SetUpdate(null, "updatePorpagation");
 		
 
     }
