@@ -84,12 +84,18 @@ public class CoreJobsTests
 		Assert.Equal(7.5f, go.transform.localPosition.x, 2);
 		Assert.Equal(0.6f, shaker.intensityX);
 		Assert.Equal(8, shaker.vibrationsPerSecond);
+		// a tween started while its puppet is paused waits for it, then plays
+		GameObject late = World.Make("late", null, typeof(Puppet));
+		late.GetComponent<Puppet>().Tween(late.transform, 0.5f, new TweenParms().Prop("localPosition", new Vector3(0, 4, 0)), "move");
+		World.Frames(60);
+		Assert.Equal(Vector3.zero, late.transform.localPosition);
 		PuppetMaster.gameState = ActiveState.Play;
 		World.Frames(29);
 		Assert.False(done);
 		World.Frames(2);
 		Assert.Equal(10f, go.transform.localPosition.x, 3);
 		Assert.True(done);
+		Assert.Equal(4f, late.transform.localPosition.y, 3);
 	}
 
 	// the host's part of a start: the "_stats" prefab, and Master not started yet

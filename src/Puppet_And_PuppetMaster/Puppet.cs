@@ -191,7 +191,7 @@ using Holoville.HOTween.Core;
 				tweens[tag].tween.Kill();
 				tweens.Remove(tag);
 			}
-			TweenPausedCouple c = new TweenPausedCouple(tw,tw.isPaused);
+			TweenPausedCouple c = new TweenPausedCouple(tw,enabled && tw.isPaused);
 			tweens.Add(tag,c);
 			return tw;
 		}
