@@ -178,6 +178,18 @@ public class GoatTests
 		World.Frames(840);                                              // the effect's time is up: the master stops it
 		Assert.Null(mc.myPowerup);
 		Assert.False(power == "Magnet" ? MainChar.theOneWithTheMagnet == mc : World.Get<bool>(mc, power == "Tomb" ? "isPowerGhost" : "isBundled"));
+
+		// a PiggyBank, the one hat its master does not wear as his power, pours its coins onto him by itself, then goes back to the pool
+		GameMaster.helper.spawnBonus();
+		typeof(BonusBlock).GetMethod("MakePower", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.Invoke(GameMaster.helper.currentBonus.GetComponent<BonusBlock>(), new object[] { "PiggyBank", mc });
+		Powerup piggy = Array.Find(UnityEngine.Object.FindObjectsOfType<Powerup>(), p => p.type == "PiggyBank");
+		World.Frames(60);
+		Assert.True(piggy.effectStarted);
+		Assert.Null(mc.myPowerup);
+		World.Frames(60);
+		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<PointsOrb>());
+		Assert.True(piggy.GetComponent<Pooled>().pooled);
 		Assert.Empty(UnityEngine.Host.errors);
 		GameMaster.helper = null;
 	}

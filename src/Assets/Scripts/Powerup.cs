@@ -37,6 +37,14 @@ public class Powerup : FollowingGoat {
 		teleporting = false;
 		timeLeft = explosive ? bombTime : effectTime;
 		pup.SetUpdate(countDown, "countDown");
+		if (type == "PiggyBank") {
+			pup.SetUpdate(step, "step");
+		}
+	}
+
+	// a PiggyBank is not its master's myPowerup, whose LateUpdate steps the hat: it steps itself
+	void step () {
+		upd();
 	}
 
 	// the hat of a mask (Seeker), which lives for the mask's frames
