@@ -129,6 +129,15 @@ public class GoatTests
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 
+	// the power a new box gives the player, past the weighted pick
+	static Powerup Pop(string power, MainChar mc)
+	{
+		GameMaster.helper.spawnBonus();
+		typeof(BonusBlock).GetMethod("MakePower", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+			.Invoke(GameMaster.helper.currentBonus.GetComponent<BonusBlock>(), new object[] { power, mc });
+		return Array.Find(UnityEngine.Object.FindObjectsOfType<Powerup>(), p => p.type == power);
+	}
+
 	// P9: GameHelper drops a power box on a BonusTarget; a player dashes into it: it picks one of the powers the session
 	// switches on (Magnet only here) or no switch turns off, as a hat that jumps onto the player's head and starts its
 	// effect, stopped when its time is up
@@ -180,16 +189,29 @@ public class GoatTests
 		Assert.False(power == "Magnet" ? MainChar.theOneWithTheMagnet == mc : World.Get<bool>(mc, power == "Tomb" ? "isPowerGhost" : "isBundled"));
 
 		// a PiggyBank, the one hat its master does not wear as his power, pours its coins onto him by itself, then goes back to the pool
-		GameMaster.helper.spawnBonus();
-		typeof(BonusBlock).GetMethod("MakePower", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
-			.Invoke(GameMaster.helper.currentBonus.GetComponent<BonusBlock>(), new object[] { "PiggyBank", mc });
-		Powerup piggy = Array.Find(UnityEngine.Object.FindObjectsOfType<Powerup>(), p => p.type == "PiggyBank");
+		Powerup piggy = Pop("PiggyBank", mc);
 		World.Frames(60);
 		Assert.True(piggy.effectStarted);
 		Assert.Null(mc.myPowerup);
 		World.Frames(60);
 		Assert.NotEmpty(UnityEngine.Object.FindObjectsOfType<PointsOrb>());
 		Assert.True(piggy.GetComponent<Pooled>().pooled);
+
+		// a StealingCross blasts when its time is up: the other team's player in the blast loses points to its master
+		MainChar victim = Players.Player(new Vector3(500, -500, 136), 2, "Goat Chase");
+		victim.points = 500;
+		int stolen = mc.stolenPoints;
+		Players.Prefab("stealingExplosion", typeof(SphereCollider), typeof(StealingMegaBoom)).layer = LayerMask.NameToLayer("attackCollision");
+		World.Make("bg", Players.Prefab("explosionArea", typeof(FrostArea)).transform, typeof(tk2dSprite), typeof(BlinkingFlashInvisible));
+		World.Make("shadow", Players.Prefab("ElectricCube", typeof(BlinkingFlashInvisible), typeof(ElectricCube)).transform, typeof(tk2dSprite));
+		Pop("StealingCross", mc);
+		StealingMegaBoom blast = null;
+		for (int i = 0; i < 700 && blast == null; i++) { World.Frames(1); blast = UnityEngine.Object.FindObjectOfType<StealingMegaBoom>(); }
+		Touch(victim, "weakCollision", blast.collider);
+		World.Frames(2);
+		Assert.True(victim.points < 500);
+		Assert.Equal(500 - victim.points, mc.stolenPoints - stolen);
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<ElectricCube>());
 		Assert.Empty(UnityEngine.Host.errors);
 		GameMaster.helper = null;
 	}
