@@ -46,6 +46,19 @@ public class WorldTests
 		Assert.Same(root, Pooled.instantiate("particles/test"));
 		npe.explode(Vector3.zero);
 		Assert.Equal(new Vector3(10, 0, 0), npe.parts[0].transform.position);
+
+		// a spinner emits its particles (two a tick here) until it is stopped, as the reward star stops its confetti
+		UnityEngine.Host.RegisterResource("particles/spark", UnityEngine.Host.Asset("spark", go => { go.AddComponent<Pooled>(); go.AddComponent<tk2dSprite>(); go.AddComponent<BaseParticle>(); }));
+		SpinnerEmitter spinner = World.Make("emitter", World.Make("star", null, typeof(Puppet)).transform, typeof(SpinnerEmitter)).GetComponent<SpinnerEmitter>();
+		World.Set(spinner, "particleName", "particles/spark");
+		Func<int> sparks = () => Array.FindAll(UnityEngine.Object.FindObjectsOfType<BaseParticle>(), p => p.GetType() == typeof(BaseParticle)).Length;
+		spinner.startEmit(120);
+		World.Frames(10);
+		int emitted = sparks();
+		Assert.True(emitted >= 19);
+		spinner.stopEmit();
+		World.Frames(10);
+		Assert.Equal(emitted, sparks());
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 

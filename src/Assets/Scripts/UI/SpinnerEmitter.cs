@@ -31,7 +31,7 @@ public class SpinnerEmitter : MonoBehaviour {
 	}
 
 	public void stopEmit () {
-		pup.SetUpdate(null,"update");
+		pup.SetUpdate(null,"update" + name);
 	}
 
 	void update () {
