@@ -72,6 +72,28 @@ public class EffectsTests
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 
+	// P13: the camera shaker: a new shock or shake starts afresh, whatever the one before it did (a wall hit's sideways
+	// jolt right after a landing's vertical one moves the camera sideways)
+	[Fact]
+	public void P13_ANewShockOrShakeStartsAfresh()
+	{
+		Players.Level();
+		Transform cam = GameMaster.camShaker.transform;
+		GameMaster.camShaker.shock(5, 0, 3, 8, .5f);
+		World.Frames(2);
+		GameMaster.camShaker.shock(5, 3, 0, 8, .5f);
+		World.Frames(1);
+		Assert.NotEqual(0f, cam.localPosition.x);
+		Assert.Equal(0f, cam.localPosition.y);
+		World.Frames(10);
+		GameMaster.camShaker.shake(10, 0, 3, 8, .5f);
+		World.Frames(2);
+		GameMaster.camShaker.shake(10, 3, 0, 8, .5f);
+		World.Frames(1);
+		Assert.NotEqual(0f, cam.localPosition.x);
+		Assert.Equal(0f, cam.localPosition.y);
+	}
+
 	// P10: the slot machine rolls when the goat first changes hands and sets off one of its effects; a party ball (as the
 	// machine sends them) gives its reward to the third kicker; the firework launcher shoots rockets that burst into coins
 	[Fact]

@@ -4,6 +4,7 @@ using UnityEngine;
 // shake: a steady vibration (intensityX/Y, vibrationsPerSecond, which can be tweened) for a number of ticks,
 // or until stopShake when frames is -1. shock: a jolt that fades out over its ticks, after an optional delay;
 // it adds to a running shake. easing: the share of the way to the next vibration point covered each tick.
+// Each new shake or shock starts afresh, from no offset.
 public class Shaker : MonoBehaviour {
     public float intensityX;
     public float intensityY;
@@ -34,6 +35,8 @@ public class Shaker : MonoBehaviour {
         this.vibrationsPerSecond = vibrationsPerSecond;
         this.easing = easing;
         shakeTime = frames;
+        shakeAt = shakeTo = Vector2.zero;
+        shakeWait = 0;
     }
 
     public void shock(int frames, float intensityX, float intensityY, int vibrationsPerSecond, float easing, int delay = 0){
@@ -43,6 +46,8 @@ public class Shaker : MonoBehaviour {
         shockEasing = easing;
         shockTime = shockLength = frames;
         shockDelay = delay;
+        shockAt = shockTo = Vector2.zero;
+        shockWait = 0;
     }
 
     public void stopShake(){
