@@ -59,6 +59,7 @@ public class MenuTests3
 		PlayerManager.addPlayer(new PlayerInfo(1, 1, false));
 		MultiPlayerInterface.whichPlayerPressed = 1;
 		FPI.sessionStats.currentMode = "Collector";
+		World.Set(FPI.instance, "alreadyLevel", false);         // the level select not seen yet in this process
 		LevelSelectButton left = GameObject.Find("arrowLeft").GetComponent<LevelSelectButton>(), right = GameObject.Find("arrowRight").GetComponent<LevelSelectButton>();
 		CarousselComplement tokens = CarousselComplement.inst;
 
