@@ -78,20 +78,17 @@ public class EffectsTests
 	public void P13_ANewShockOrShakeStartsAfresh()
 	{
 		Players.Level();
-		Transform cam = GameMaster.camShaker.transform;
-		GameMaster.camShaker.shock(5, 0, 3, 8, .5f);
-		World.Frames(2);
-		GameMaster.camShaker.shock(5, 3, 0, 8, .5f);
-		World.Frames(1);
-		Assert.NotEqual(0f, cam.localPosition.x);
-		Assert.Equal(0f, cam.localPosition.y);
-		World.Frames(10);
-		GameMaster.camShaker.shake(10, 0, 3, 8, .5f);
-		World.Frames(2);
-		GameMaster.camShaker.shake(10, 3, 0, 8, .5f);
-		World.Frames(1);
-		Assert.NotEqual(0f, cam.localPosition.x);
-		Assert.Equal(0f, cam.localPosition.y);
+		Shaker cam = GameMaster.camShaker;
+		foreach (System.Action<float, float> jolt in new System.Action<float, float>[] { (x, y) => cam.shock(5, x, y, 8, .5f), (x, y) => cam.shake(10, x, y, 8, .5f) })
+		{
+			jolt(0, 3);
+			World.Frames(2);
+			jolt(3, 0);
+			World.Frames(1);
+			Assert.NotEqual(0f, cam.transform.localPosition.x);
+			Assert.Equal(0f, cam.transform.localPosition.y);
+			World.Frames(12);
+		}
 	}
 
 	// P10: the slot machine rolls when the goat first changes hands and sets off one of its effects; a party ball (as the
