@@ -94,6 +94,7 @@ public static class PlayerManager {
 		Master.caller.Call("resetRanker");
 		teams = new List<Team>();
 		sortedOverallTeams = null;
+		sortedScoreTeams = null;
 	}
 
 	internal static void wipeAll() {
