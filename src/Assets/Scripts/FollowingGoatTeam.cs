@@ -21,7 +21,9 @@ public class FollowingGoatTeam : FollowingGoat {
 
 	internal static void deleteGoat () {
 		if(inst!=null){
-			inst.myMaster.loseTheGoat0();
+			if(inst.myMaster!=null){
+				inst.myMaster.loseTheGoat0();
+			}
 			inst.myMaster = null;
 			inst.pool.pool();
 			inst = null;
