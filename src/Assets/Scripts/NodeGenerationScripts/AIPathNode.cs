@@ -377,7 +377,7 @@ public class AIPathNode : AIidentifier {
 			{
 				linkInfoss.link.node.startLinkInfos(ultimateNode, pathSoFar, newNodeOrder, hasTheGoat, theOneWhoKnocks, hasTHEgoat);
 				linkInfoss = ((AIPathNode)linkInfoss.link.node).linkInfosTeleport;
-				if(linkInfoss.dot > saveDot)
+				if(linkInfoss != null && linkInfoss.dot > saveDot)
 				{
 					if(!hasTheGoat || linkInfoss.link.node.myblock == null)
 					{
@@ -451,6 +451,7 @@ public class AIPathNode : AIidentifier {
 			}
 		}
 		linkInfos = new AIPathNodeInfoInCalc[arrayLen];
+		linkInfosTeleport = null;
 		i = links.Length;
 		while(i-- > 0)
 		{
@@ -556,7 +557,7 @@ public class AIPathNode : AIidentifier {
 	
 	public void RemoveLink(int index)
 	{
-		if(index >= links.Length)
+		if(index < 0 || index >= links.Length)
 		{
 			return;
 		}
