@@ -168,6 +168,15 @@ public class WorldTests
 		MainChar.theOneWithTheMagnet = null;
 		Assert.True(mc.points > before);
 		Assert.True(coin.GetComponent<Pooled>().pooled);
+		// outside Collector, a coin placed in the level at level 0 is worth 3, as a spawned one is
+		FPI.sessionStats.currentMode = "Goat Chase";
+		PointsOrb placed = null;
+		UnityEngine.Host.Build(() =>
+		{
+			placed = World.Make("placed", null, typeof(Puppet), typeof(Pooled), typeof(tk2dSprite), typeof(Rigidbody), typeof(SphereCollider), typeof(PointsOrb)).GetComponent<PointsOrb>();
+			placed.starts = true;
+		});
+		Assert.Equal(3, placed.pts);
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 

@@ -75,7 +75,7 @@ public class PointsOrb : BasicCollectible{
 		if(pts == 0){
 			pts = 3;
 			targetRadius = 9.8f;
-			pts = 1;
+			lvl = 1;
 		} else if(pts == 1){
 			pts = 10;
 			targetRadius = 9.8f;
@@ -393,7 +393,9 @@ public class PointsOrb : BasicCollectible{
 		}
 		else {
 			if(rig.velocity.sqrMagnitude < velocityToEclore){
-				aiID.ready = true;
+				if(aiID != null){
+					aiID.ready = true;
+				}
 				if(fromPiggy){
 					spr.scale = new Vector3(1,1,1);
 					spr.color =  Color.black;
