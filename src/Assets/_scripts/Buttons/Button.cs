@@ -35,7 +35,7 @@ public class Button : ControllerSelectable{
 	}
 	private void onEnableButtonClass(string val)
 	{
-		if(UI_Class != val) GetComponent<BoxCollider>().enabled = true;
+		if(UI_Class == val) GetComponent<BoxCollider>().enabled = true;
 	}
 	
 	private void onDisableAll()
