@@ -364,6 +364,8 @@ public class MissionMaster : MonoBehaviour {
 			difficultyLevel = 5;
 			getMissionList ();
 			Hashtable res = parse(PlayerPrefs.GetString ("missions"));
+			parseVOs((Hashtable) res[1]);
+			parseSlots((Hashtable) res[0]);
 			Hashtable resCur;
 			if(res.Count >= 4) {
 				parseAchievements((Hashtable) res[2]);
