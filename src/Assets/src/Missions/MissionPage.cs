@@ -70,7 +70,7 @@ public class MissionPage : Page {
 	}
 
 	protected int compare (MissionStripe x, MissionStripe y) {
-		return (int)(y.transform.position.y - x.transform.position.y);
+		return y.transform.position.y.CompareTo(x.transform.position.y);
 	}
 	
 	public override void show (bool instant = false, bool overrideGroup = false) {
