@@ -16,7 +16,7 @@ public class ControllerSelectable : UI{
 			calling = true;
 
 			//and "select" on the other components of this object
-			SendMessage("select", false, SendMessageOptions.DontRequireReceiver);
+			SendMessage("select", instant, SendMessageOptions.DontRequireReceiver);
 
 			calling = false;
 		}
