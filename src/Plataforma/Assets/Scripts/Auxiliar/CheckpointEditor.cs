@@ -209,12 +209,12 @@ public class CheckpointEditor
 			else
 				pre = ", r";
 			
-			homologue.rotates = rotates = true;
+			homologue.rotates = this.rotates = true;
 			return pre + "otate to " + rotation;
 		}
 		else
 		{
-			homologue.rotates = rotates = false;
+			homologue.rotates = this.rotates = false;
 			return string.Empty;
 		}
 	}
