@@ -315,10 +315,9 @@ using Holoville.HOTween.Core;
 						if(isActive && !pooled){
 							if(fix)puppetMaster.updatesFix[order+1].Add(act);
 							else puppetMaster.updates[order+1].Add(act);
-
-							act.fix = fix;
-							act.order=order;
 						}
+						act.fix = fix;
+						act.order=order;
 					}
 				}
 				else
