@@ -2239,6 +2239,8 @@ public class MainCharAI : MainChar
                             }
                             else
                             {
+                                ray.origin = t.trans.position;
+                                ray.direction = -dirToTarget.normalized;
                                 bool fireball;
                                 if (MainChar.theOneWithTheGoat == this)
                                 {
