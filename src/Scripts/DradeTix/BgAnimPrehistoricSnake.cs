@@ -15,7 +15,10 @@ public class BgAnimPrehistoricSnake : MonoBehaviour {
 	}
 	
 	private void Update () {
-		if((anim.CurrentFrame == pauseOnFrame) && ! amIAPausedSnake) {
+		if(anim.CurrentFrame != pauseOnFrame) {
+			resumeIn = 0;
+		}
+		if((anim.CurrentFrame == pauseOnFrame) && ! amIAPausedSnake && resumeIn >= 0) {
 			pauseSnakeAnimation ();
 		}
 		if(amIAPausedSnake) {
