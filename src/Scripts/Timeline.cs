@@ -182,6 +182,7 @@ public abstract class Timeline : MonoBehaviour
                 instr.action = callSomething;
                 if (_caller == null)
                     _caller = new Caller();
+                hasCaller = true;
             }
         }
         else if (instr.instType == "loop")
@@ -211,7 +212,7 @@ public abstract class Timeline : MonoBehaviour
         var ins = new Instruction(null, null);
 
         if (instructions == null)
-            instructions = new Instruction[lastFrame];
+            instructions = new Instruction[lastFrame + 1];
 
         instructions[frame] = ins;
         ins.simpleAction = act;
@@ -222,7 +223,7 @@ public abstract class Timeline : MonoBehaviour
         var ins = new Instruction(null, null);
 
         if (instructions == null)
-            instructions = new Instruction[lastFrame];
+            instructions = new Instruction[lastFrame + 1];
 
         instructions[frame] = ins;
         ins.action = act;
