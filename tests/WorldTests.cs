@@ -118,6 +118,18 @@ public class WorldTests
 		Assert.Equal(new Vector3(200, 0, 0), mover.transform.position);
 		GameObject rocks = GameObject.Find("particles_rocks(Clone)");
 		Assert.Equal(new Vector3(200, 0, 0), rocks.transform.position);
+		// a switch set on in the inspector sends its state to its targets when it starts
+		GameObject second = null;
+		UnityEngine.Host.Build(() =>
+		{
+			second = World.Make("mover2", null, typeof(Puppet), typeof(MovingElement));
+			World.Set(second.GetComponent<MovingElement>(), "checkpoints", new[] { new CheckpointEditor { stopHere = true }, new CheckpointEditor { time = .5f, stopHere = true, targetPos = new Vector3(0, 100, 0) } });
+			Switcher on = World.Make("switchOn", null, typeof(Switcher)).GetComponent<Switcher>();
+			on.state = 1;
+			on.targets = new[] { second };
+		});
+		World.Frames(40);
+		Assert.Equal(new Vector3(0, 100, 0), second.transform.position);
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 

@@ -12,11 +12,13 @@ public class Switcher : MonoBehaviour {
 	
 	// Use this for initialization
 	protected virtual void Start () {
-		if(state == 1){
+		int initialState = state;
+		state = int.MinValue;
+		if(initialState == 1){
 			SendMessage("SwitchTrue",true);
-		}else if(state == 0){
+		}else if(initialState == 0){
 			SendMessage("SwitchNeutral",true);
-		}else if(state == -1){
+		}else if(initialState == -1){
 			SendMessage("SwitchFalse",true);
 		}
 	}
