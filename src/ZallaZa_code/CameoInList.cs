@@ -149,7 +149,7 @@ public class CameoInList : Button {
 	}
 
 	void unNew(){
-		Master.stats.progressionStats.newList.Remove(info.sysName);
+		if(info != null) Master.stats.progressionStats.newList.Remove(info.sysName);
 		transform.FindChild("new").renderer.enabled = false;
 	}
 
