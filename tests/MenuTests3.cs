@@ -103,6 +103,12 @@ public class MenuTests3
 		Assert.Same(locked, Thumb(0));
 		Assert.Equal("level_06_volcano", Thumb(-1750).levelName);
 		Assert.Equal("level_lock_shields_english", Sprite(Thumb(-1750), "levelImg"));
+		// a level the profile has as done has no token in the row: turning onto it selects none
+		Caroussel2.inf("level_13_BreedingNest").myStat().levelState = 2;
+		tokens.populate();
+		left.touch(null, Vector3.zero);
+		World.Frames(40);
+		Assert.Equal("level_13_BreedingNest", FPI.currentInfo.systemName);
 		Assert.Empty(Host.errors);
 	}
 

@@ -43,8 +43,8 @@ public class CarousselComplement : MonoBehaviour {
 
 	public void select(LevelInfo inf, bool goingRight){
 		if(currentSelected != null) currentSelected.unselect();
-		currentSelected = items[inf.systemName];
-		currentSelected.select(goingRight);
+		items.TryGetValue(inf.systemName, out currentSelected);
+		if(currentSelected != null) currentSelected.select(goingRight);
 	}
 
 	public void update(){
