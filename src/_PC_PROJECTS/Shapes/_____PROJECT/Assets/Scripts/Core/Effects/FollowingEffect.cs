@@ -25,7 +25,7 @@ public class FollowingEffect : MonoBehaviour , IPoolable {
 		this.pup.SetUpdate(null , "mainUpdate");
 		this.toFollow = toFol;
 		this.diff = this.transform.position - toFol.position;
-		if (range != -1){
+		if (range != -1 && this.spr != null){
 			this.spr.color = new Color(1f , 1f , 1f , 0.5f);
 		}
 		if (this.spr != null){
