@@ -24,6 +24,7 @@ public class IceCube : FollowingEffect {
 		Pooled.instantiate("particles/iceShattersSmall").GetComponent<NormalParticleExplosion>().explode(this.transform , Vector3.zero, false);
 		AudioController.Play("Frost Bomb Crack");
 
+		this.icePos = this.toFollow.position;
 		this.shakeMyIce1();
 		this.pup.WaitToDo(this.shakeMyIceUp , 39);
 		this.pup.WaitToDo(this.shatter , 45);
@@ -43,7 +44,7 @@ public class IceCube : FollowingEffect {
 	}
 
 	void shakeMyIceToInitialPos(){
-		this.pup.Tween(this.toFollow , 0.050f, new TweenParms().Prop("position", this.toFollow.position + new Vector3(-3 , -3 , 0)).Ease(EaseType.EaseOutBack) ,  "frozenShakeMyIce");
+		this.pup.Tween(this.toFollow , 0.050f, new TweenParms().Prop("position", this.icePos).Ease(EaseType.EaseOutBack) ,  "frozenShakeMyIce");
 	}
 
 	void shakeMyIceUp(){
