@@ -42,7 +42,7 @@ public class BgAnimUnderwaterFish : MonoBehaviour
 
 		if(FPI.sessionStats.currentMode != "Collector")
 		{
-			pup.Listen("GoatCarrierChanged" + inst, nowChasingTheBubbleFish);
+			pup.Listen("GoatCarrierChanged0", nowChasingTheBubbleFish);
 		}
 		else
 		{
@@ -110,7 +110,7 @@ public class BgAnimUnderwaterFish : MonoBehaviour
 	{
 		goatTaken = true;
 		setPosGoingTo();
-		pup.CancelListen("GoatCarrierChanged" + inst, nowChasingTheBubbleFish);
+		pup.CancelListen("GoatCarrierChanged0", nowChasingTheBubbleFish);
 	}
 
 	void swimUpdate()
