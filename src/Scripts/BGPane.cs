@@ -65,7 +65,7 @@ public class BGPane : MonoBehaviour
 
     protected int compare(Transform x, Transform y)
     {
-    	return (int)(x.position.y - y.position.y);
+    	return x.position.y.CompareTo(y.position.y);
     }
 
     void Update()

@@ -60,7 +60,7 @@ public class SlotLane : MonoBehaviour
 	
 	int compare(Transform x, Transform y)
 	{
-		return (int)(x.localPosition.y-y.localPosition.y);
+		return x.localPosition.y.CompareTo(y.localPosition.y);
 	}
 	internal void register(SlotLaneItem slotLaneItem)
 	{

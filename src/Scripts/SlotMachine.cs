@@ -24,7 +24,7 @@ public class SlotMachine : MonoBehaviour
 	
 	int compare(SlotLane x, SlotLane y)
 	{
-		return (int)(x.transform.localPosition.x - y.transform.localPosition.x);
+		return x.transform.localPosition.x.CompareTo(y.transform.localPosition.x);
 	}
 	
 	public void beginRoll()

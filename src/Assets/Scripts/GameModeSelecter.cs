@@ -31,7 +31,7 @@ public class GameModeSelecter : MonoBehaviour {
 	}
 
 	int comparer(GameMode x, GameMode y){
-		return (int)(y.transform.localPosition.y - x.transform.localPosition.y);
+		return y.transform.localPosition.y.CompareTo(x.transform.localPosition.y);
 	}
 
 	public bool modeIsAvailable(string mode){
