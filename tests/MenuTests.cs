@@ -4,8 +4,8 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// M1-M8: the menus, as the "UI" scene holds them once UI.begin has inited its objects.
-public class MenuTests
+// M1-M6: the menus, as the "UI" scene holds them once UI.begin has inited its objects.
+public partial class MenuTests
 {
 	// an exported timeline (asset data): frame i puts child "art" at x = i; labels and one event as given
 	class ArtTimeline : Timeline

@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // M10 level-select carousel, M14 attract mode and quit.
-public class MenuTests3
+public partial class MenuTests
 {
 	// an empty world after the boot: Master started, the profile there, the session made, no player yet
 	static GameStats Boot(string mode)
@@ -28,7 +28,7 @@ public class MenuTests3
 		return Array.Find(Caroussel2.instance.GetComponentsInChildren<CarousselItem>(), i => Mathf.Abs(i.transform.localPosition.x - x) < 1);
 	}
 
-	static string Sprite(Component c, string child) { return c.transform.FindChild(child).GetComponent<tk2dBaseSprite>().CurrentSprite.name; }
+	static string ChildSprite(Component c, string child) { return c.transform.FindChild(child).GetComponent<tk2dBaseSprite>().CurrentSprite.name; }
 
 	[Fact]
 	public void M10_CarouselTurnsWithTheArrowPadsAndShowsScoresLocksAndTokens()
@@ -69,16 +69,16 @@ public class MenuTests3
 		Assert.True(UI.getPage("sc_levelSelect").shown);
 		World.Frames(20);
 		Assert.True(UI.getPage("caroussel").shown);
-		Assert.Equal("level_01_toto_training", Sprite(Thumb(0), "levelImg"));
+		Assert.Equal("level_01_toto_training", ChildSprite(Thumb(0), "levelImg"));
 		Assert.Equal("12,345", Thumb(0).GetComponentInChildren<tk2dTextMesh>().text);
 		CarousselItem locked = Thumb(-1750);
-		Assert.Equal("level_lock_tokens_english", Sprite(locked, "levelImg"));
+		Assert.Equal("level_lock_tokens_english", ChildSprite(locked, "levelImg"));
 		Assert.Equal(80f, locked.GetComponentInChildren<tk2dSlicedSprite>().dimensions.x, 3);
 		Assert.False(Thumb(-925).transform.FindChild("levelHiScore").gameObject.activeSelf);
 		// the token row: one per level, the medals of the best score, the locked level's padlock
 		CarousselComplementItem[] row = tokens.GetComponentsInChildren<CarousselComplementItem>();
 		Assert.Equal(9, row.Length);
-		Assert.Equal("carToken_level_01_toto_002", Sprite(row[1], "token"));
+		Assert.Equal("carToken_level_01_toto_002", ChildSprite(row[1], "token"));
 		Assert.True(row[8].transform.FindChild("token/lock").gameObject.activeSelf);
 		Assert.False(row[1].transform.FindChild("token/lock").gameObject.activeSelf);
 
@@ -102,7 +102,7 @@ public class MenuTests3
 		Assert.Equal("level_10_teleport", FPI.currentInfo.systemName);
 		Assert.Same(locked, Thumb(0));
 		Assert.Equal("level_06_volcano", Thumb(-1750).levelName);
-		Assert.Equal("level_lock_shields_english", Sprite(Thumb(-1750), "levelImg"));
+		Assert.Equal("level_lock_shields_english", ChildSprite(Thumb(-1750), "levelImg"));
 		// a level the profile has as done has no token in the row: turning onto it selects none
 		Caroussel2.inf("level_13_BreedingNest").myStat().levelState = 2;
 		tokens.populate();
@@ -138,7 +138,7 @@ public class MenuTests3
 		World.Set(room.AddComponent<CharSelectRoom>(), "myIndex", i);
 	}
 
-	static void Press(KeyCode key) { Input.SetKey(key, true); World.Frames(1); Input.SetKey(key, false); }
+	static void Tap(KeyCode key) { Input.SetKey(key, true); World.Frames(1); Input.SetKey(key, false); }
 
 	[Fact]
 	public void M14_EscQuitsFromTheMenuAndAnHourIdleStartsAnAllComputerMysteryMatch()
@@ -192,9 +192,9 @@ public class MenuTests3
 		Host.quitRequested = false;
 
 		// each push on a pad puts the attract mode an hour (3600 frames) away
-		Press(KeyCode.Joystick1Button0);
+		Tap(KeyCode.Joystick1Button0);
 		World.Frames(3000);
-		Press(KeyCode.Joystick1Button0);
+		Tap(KeyCode.Joystick1Button0);
 		World.Frames(3500);
 		Assert.False(FPI.sessionStats.attractMode);
 		World.Frames(200);

@@ -4,8 +4,8 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// M9-M16: game-mode menu, level carousel, cameos, missions, calibration, attract mode, pause, gauges.
-public class MenuTests2
+// M9, M11-M13, M15, M16: game-mode menu, cameos, missions, calibration, pause, gauges.
+public partial class MenuTests
 {
 	const BindingFlags Any = BindingFlags.Static | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
 
@@ -204,7 +204,7 @@ public class MenuTests2
 	}
 
 	// the four colour slots of the character screen, the first ones taken by human pads 1, 2...
-	static void Players(int humans)
+	static void ColourSlots(int humans)
 	{
 		PlayerManager.playerInfos = new List<PlayerInfo>();
 		PlayerManager.teams = new List<Team>();
@@ -233,7 +233,7 @@ public class MenuTests2
 	{
 		GameStats stats = Boot();
 		Master.eventMode = false;
-		Players(2);
+		ColourSlots(2);
 		tk2dClippedSprite bgTeam = null, vsBlock = null;
 		PhysicalButton pad = null;
 		UnityEngine.Host.Build(() =>

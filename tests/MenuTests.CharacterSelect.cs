@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 
 // M7 character select, M8 team select and "Set Teams": the menu's totos (MainChars of the interface) dash on the rooms' pads and walk to the team clips.
-public class MenuTests4
+public partial class MenuTests
 {
 	// the "UI" scene after the boot: Master started, the profile there, its pages as given; the scene's objects built as it loads,
 	// started (three frames: the carousel makes its thumbnails in its second), then hidden and inited as UI.begin does
@@ -91,7 +91,7 @@ public class MenuTests4
 		World.Frames(60);
 	}
 
-	static string Sprite(Component c, string path) { return c.transform.parent.FindChild(path).GetComponent<tk2dSprite>().CurrentSprite.name; }
+	static string BoxSprite(Component c, string path) { return c.transform.parent.FindChild(path).GetComponent<tk2dSprite>().CurrentSprite.name; }
 
 	[Fact]
 	public void M7_TotosJoinAndQuitTheRoomsAsHumansAndComputers()
@@ -124,7 +124,7 @@ public class MenuTests4
 		Assert.False(redSlot.isAI);
 		Assert.Same(red, mc.myRoom);
 		Assert.True(UI.getPage("pressStartChars").shown);
-		Assert.Equal("statue_active", Sprite(red, "Statue/inside"));
+		Assert.Equal("statue_active", BoxSprite(red, "Statue/inside"));
 		Assert.Equal("dash_red", mc.myDashLine.CurrentSprite.name);
 		Transform check = red.transform.parent.FindChild("JoinCheckMarkBox");
 		Assert.True(check.gameObject.activeSelf);
@@ -134,7 +134,7 @@ public class MenuTests4
 		Dash(mc, blue.transform.FindChild("button_enter_cpu").gameObject, -1);
 		Assert.True(PlayerManager.getPlayerInfoFromColor(1).isAI);
 		Assert.Equal(-1, PlayerManager.getPlayerInfoFromColor(1).player);
-		Assert.Equal("statue_active_cpu", Sprite(blue, "Statue/inside"));
+		Assert.Equal("statue_active_cpu", BoxSprite(blue, "Statue/inside"));
 		Assert.True(blue.transform.parent.FindChild("JoinCheckMarkBox2").gameObject.activeSelf);
 		Assert.Same(red, mc.myRoom);
 
@@ -143,7 +143,7 @@ public class MenuTests4
 		Assert.Equal(-1, redSlot.player);
 		Assert.Null(mc.myRoom);
 		Assert.False(UI.getPage("pressStartChars").shown);
-		Assert.Equal("statue_idle", Sprite(red, "Statue/inside"));
+		Assert.Equal("statue_idle", BoxSprite(red, "Statue/inside"));
 		Assert.False(check.gameObject.activeSelf);
 		Assert.Empty(Host.errors);
 	}
