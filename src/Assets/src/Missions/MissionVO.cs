@@ -25,7 +25,7 @@ public class MissionVO {
 
 	public float percent {
 		get {
-			return Mathf.Clamp01((float)advancement / (float)goal);
+			return Mathf.Clamp01((float)advancement / goal);
 		}
 	}
 
