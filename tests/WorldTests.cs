@@ -215,6 +215,23 @@ public class WorldTests
 		Assert.Equal(50 + pane.transform.localPosition.x * .5f, layer.transform.localPosition.x, 3);
 		World.Frames(150);
 		Assert.InRange(scroller.transform.localPosition.x, 900f, 915f);
+
+		// panes started before the level is ready: one of the panels off the screen is put on top of the one inside it
+		GameMaster.helper = null;
+		GameObject panels = null;
+		UnityEngine.Host.Build(() =>
+		{
+			panels = World.Make("panels", null, typeof(BGPaneCustom));
+			for (int i = 0; i < 3; i++)
+			{
+				Transform panel = World.Make("panel" + i, panels.transform, typeof(MeshRenderer)).transform;
+				panel.localScale = new Vector3(1000, 600, 1);
+				panel.position = new Vector3(0, i * 5000, 0);
+			}
+		});
+		World.Frames(1);
+		Assert.Equal(2, panels.transform.childCount);
+		Assert.Equal(598f, panels.transform.GetChild(1).position.y, 3);
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 

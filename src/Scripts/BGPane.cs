@@ -19,6 +19,7 @@ public class BGPane : MonoBehaviour
 
     private void init()
     {
+    	cam = GameObject.Find("gameplayCam").GetComponent<Camera>();
     	if (GameMaster.helper == null)
     	{
     		GameMaster.caller.Listen("ready", onMainReady);
