@@ -61,6 +61,23 @@ public partial class MenuTests
 		Assert.Equal(MissionStatus.finished, MissionMaster.achievementVOs["NICE GAME!"].missionStatus);
 		MissionMaster.testMissionWithValue("niceGame", 0);
 		Assert.Equal(new[] { 7 }, GameCenterShell.completed);
+
+		// the achievements page shown at once hides the other pages of its group
+		Page other = null;
+		MissionPage page = null;
+		UnityEngine.Host.Build(() =>
+		{
+			other = World.Make("sc_credits", null, typeof(Page)).GetComponent<Page>();
+			page = World.Make("sc_achievements", null, typeof(MissionPage)).GetComponent<MissionPage>();
+			other.group = page.group = "menu";
+			page.achievementPage = true;
+		});
+		other.init();
+		page.init();
+		other.show(true);
+		page.show(true);
+		Assert.False(other.shown);
+		Assert.True(page.shown);
 		Assert.Empty(UnityEngine.Host.errors);
 	}
 

@@ -75,7 +75,7 @@ public class MissionPage : Page {
 	
 	public override void show (bool instant = false, bool overrideGroup = false) {
 		if(!shown) {
-			base.show (overrideGroup, instant);
+			base.show (instant, overrideGroup);
 			instantUpdate ();
 			
 			if(isDebrief && !MissionMaster.progressLocked) {
