@@ -76,6 +76,9 @@ internal class Delay
 
     public Delay Clone()
     {
-        return new Delay(time, act, myPuppet, tag, true);
+        Delay copy = (Delay)MemberwiseClone();
+        if (act != null)
+            copy.act = new PuppetAction(act.action, act.order) { actionObj = act.actionObj, act = act.act, fix = act.fix };
+        return copy;
     }
 }
